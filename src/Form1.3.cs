@@ -326,6 +326,237 @@ namespace Diabetes_Management_APP
         
 
 
+        //英 en
+        private void setLanguageEN(bool isLanguageEN)
+        {
+            noDataString = "No data";
+
+            calendar1._isLanguageEN = true;
+            MY_PrintDGV.isLanguageEN = true;
+
+            button2.Text = "Save";
+            button3.Text = "Delete";
+            button4.Text = "Modify";
+
+            chart1.Text = "Chart1"; //chart1
+            chart1.Series[0].ToolTip = "Date :#VALX ,Value:#VALY"; //Chart1ToolTip setChart
+
+            rb_BG1.Text = "mg/dL";
+            rb_BG2.Text = "mmol/L";
+
+            rb_Gender1.Text = "Male";
+            rb_Gender2.Text = "Female";
+
+            rb_Height1.Text = "inch";
+            rb_Height2.Text = "cm";
+
+            rb_Smoker1.Text = "No";
+            rb_Smoker2.Text = "Yes";
+
+            rb_Weight1.Text = "pound";
+            rb_Weight2.Text = "kg";
+
+            textBox1.Text = "Birthday";
+            textBox10.Text = "Gender";
+            textBox11.Text = "Smoker";
+            textBox12.Text = "Blood glucose tests per day";
+            textBox13.Text = "How often do I exercise";
+            textBox14.Text = "Diabetes type";
+            textBox15.Text = "Blood glucose unit";
+            textBox2.Text = "Email";
+            textBox3.Text = "Mobile";
+            textBox4.Text = "Home phone";
+            textBox5.Text = "Last name(*)";
+            textBox6.Text = "First name(*)";
+            textBox7.Text = "Weight";
+            textBox8.Text = "Height";
+            textBox9.Text = "Address";
+            this.Text = "Language: English";//Form1
+
+            rb_BG1.Visible = true;
+            rb_Height1.Visible = true;
+            rb_Weight1.Visible = true;
+
+            myClass1.changeButtonLanguage(true, myDownloadButton, myCalendarButton, myChartButton, myProfileButton, myIDButton, myPrintButton);
+
+            bt_Chart_mail.Text = "Export";//bt_Chart_mail
+            bt_PrintChart.Text = "Print";//bt_PrintChart
+            lb_Chart_Name.Text = "Name：";//lb_Chart_Name
+            lb_Chart_Phone.Text = "Home phone：";//lb_Chart_Phone
+            lb_Chart_Birthday.Text = "Birthday：";//lb_Chart_Birthday
+            lb_Chart_Email.Text = "Email：";//lb_Chart_Email
+            lb_Chart_High.Text = "High：";//lb_Chart_High
+            lb_Chart_Low.Text = "Low：";//lb_Chart_Low
+            lb_Chart_Quakified.Text = "Normal：";//lb_Chart_Quakified
+            lb_Chart_Total.Text = "Total：";//lb_Chart_Total
+            lb_Chart_Days.Text = "Days：";//lb_Chart_Days
+            lb_Chart_Average.Text = "Average：";//lb_Chart_Average
+            lb_Chart_Max.Text = "Maximum：";//lb_Chart_Max
+            lb_Chart_Min.Text = "Minimum：";//lb_Chart_Min
+            lb_Chart_Standard.Text = "SD(standard deviation)：";//lb_Chart_Standard
+            label_Sleep.Text = "Sleep";
+            label_BreakfastBefore.Text = "Breakfast Before";
+            label_BreakfastAfter.Text = "After";
+            label_LunchBefore.Text = "Lunch Before";
+            label_LunchAfter.Text = "After";
+            label_DinnerBefore.Text = "Dinner Before";
+            label_DinnerAfter.Text = "After";
+            label_Evenig.Text = "Evening";
+            bt_UserSetSave.Text = "Save";
+
+            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
+
+            label2IwnatTo.Text = "Blood glucose report";
+            gb_Print_Date.Text = "Print from"; //gb_Print_Date
+            rb_Print_LastWeek.Text = "Last week";//rb_Print_LastWeek
+            rb_Print_LastMonth.Text = "Last month"; //rb_Print_LastMonth
+            rb_Print_LastYear.Text = "Last year"; //rb_Print_LastYear
+            gb_Print_Sort.Text = "Sort";//gb_Print_Sort
+            lb_Print_TS.Text = "Time segment";//lb_Print_TS
+            lb_Print_SB.Text = "Sort by";//lb_Print_SB
+            lb_Print_To.Text = "to";//lb_Print_To
+            lb_Print_SortBy.Text = "Sort by";//lb_Print_SortBy
+            bt_Print.Text = "Print"; //bt_Print
+            button6.Text = "Exit"; //button6
+            label_Before_each_meal.Text = "Before each meal"; //label_Before_each_meal
+            label11.Text = "to"; //label11
+            label_After_each_meal.Text = "After each meal";//label_After_each_meal
+            label12.Text = "to";//label12
+            label_Overall_Range.Text = "Overall range";//label_Overall_Range
+            label14.Text = " to";//label14
+            label16.Text = " to";//label16
+            label18.Text = " to";//label18
+            label20.Text = " to";//label20
+            label13.Text = " to";//label13
+            label15.Text = " to";//label15
+            label17.Text = " to";//label17
+            label19.Text = " to";//label19
+            label21.Text = " to";//label21
+            bt_SetChart_View.Text = "View"; //bt_SetChart_View
+
+            cb_ChartType.Items.Clear();
+            cb_ChartType.Items.Add("Pie chart");
+            cb_ChartType.Items.Add("Scatter chart");
+            cb_ChartType.Items.Add("Trend analysis");
+            cb_ChartType.SelectedIndex = 0;
+
+            cb_TimeSegments.Items.Clear();
+            cb_TimeSegments.Items.Add("All");
+            cb_TimeSegments.Items.Add("Before breakfast");
+            cb_TimeSegments.Items.Add("After breakfast");
+            cb_TimeSegments.Items.Add("Before lunch");
+            cb_TimeSegments.Items.Add("After lunch");
+            cb_TimeSegments.Items.Add("Before dinner");
+            cb_TimeSegments.Items.Add("After dinner");
+            cb_TimeSegments.Items.Add("Evening");
+            cb_TimeSegments.Items.Add("Sleep");
+            cb_TimeSegments.SelectedIndex = 0;
+
+            lb_DailyMessage.Text = "Note";
+            tx_Daily_Avg.Text = "Average:    ";
+            tx_Daily_Max.Text = "Maximum:    ";
+            tx_Daily_Min.Text = "Minimum:    ";
+            bt_DailySave.Text = "Save";
+            bt_DailyExit.Text = "Exit";
+
+            pb_connectMeter.Image = Resource1.myMeterSetting_EN_1;
+
+            toolTip1.SetToolTip(myButtonCheck1, "choice ID");
+
+            #region "ErrorMessage"
+            choiceUserID = "Pls choice an user or add a new one.";
+            setIDFirst = "Pls setting ID First.";
+            Meter_is_Connect = "The meter is connect?";
+            myHelp = "Help_for_DOWNLOAD";
+            connect_Meter_Error = "Connect meter Error";
+            Success = "Success";
+            Failure = "Failure";
+            Download_Status = "Download status:";
+            is_change = "is change:";
+            contexString = "Are you sure you want to continue?";
+            titleString = "System Message";
+            messageOKString = "Save OK";
+            messageFailString = "Save Fail";
+            messageEmail = "Email Error";
+            checkItem = "Please check item:Weight,Height,Unit";
+            checkID = "Last Name,First Name can't empty";
+            messageDeleteOKString = "Delete OK";
+            messageDeleteFailString = "Delete Fail";
+            messageUpdateOKString = "Update setting successfully";
+            messageEditFailString = "Edit Fail";
+            comboxAddUser = "Add new user";
+            sameID = "Error same ID";
+            tempHello = "Diabetes Management AP_V2.5.32d";
+            mailError = "Mail Error !!";
+            Each_Meal = "Each Meal or Overall Range Error";
+            Time_Set = "Time interval error";
+            ChoiceIDfirst = "Choice ID first";
+            UpdateOK = "Update setting successfully";
+
+            Chart1ToolTip = "Date:#VALX{yyyy/M/d H:mm}, Value:#VALY";
+            myVALUE = "Value";
+            myDATE_TIME = "Date Time";
+
+            myBloodGlucose_Unit = "Blood glucose unit";
+            valueHigh = "High";
+            valueLow = "Low";
+            valueQualified = "Normal";
+
+            mailbodyString = "Attachment please find the document sent from Diabetes Management Software.";
+
+            cb_PrintTimeSegment.Items.Clear();
+            cb_PrintTimeSegment.Items.AddRange(new object[] {
+            "All",
+            "Before breakfast",
+            "After breakfast",
+            "Before lunch",
+            "After lunch",
+            "Before dinner",
+            "After dinner",
+            "Evening",
+            "Sleep"});
+            cb_PrintTimeSegment.Update();
+            cb_PrintTimeSegment.SelectedIndex = 0;
+
+            cb_Sort.Items.Clear();
+            cb_Sort.Items.AddRange(new object[] {
+            "Time zone",
+            "Date",
+            "Time"});
+            cb_Sort.Update();
+            cb_Sort.SelectedIndex = 0;
+
+            myDbSetting.MY_Frequent_Doing = new String[] { "0 WK", "1-3 WK", "3-5 WK", "Over 5 Per WK" };
+            myDbSetting.MY_Frequent_Day = new String[] { "0", "1", "2", "3", "4", "5", "6 or more" };
+            myDbSetting.MY_Type = new String[] { "Type I", "Type II", "Gestational", "pre-diabetes", "no diabetes" };
+
+            int tempFD = cb_Frequent_Doing.SelectedIndex;
+            tempFD = tempFD > -1 ? tempFD : 0;
+            cb_Frequent_Doing.Items.Clear();
+            cb_Frequent_Doing.Items.AddRange(myDbSetting.MY_Frequent_Doing);
+            cb_Frequent_Doing.SelectedIndex = tempFD;
+
+            int tempType2 = cb_Frequent_Day.SelectedIndex;
+            cb_Frequent_Day.Items.Clear();
+            cb_Frequent_Day.Items.AddRange(myDbSetting.MY_Frequent_Day);
+            cb_Frequent_Day.SelectedIndex = tempType2;
+
+            int temp2 = cb_Type.SelectedIndex;
+            temp2 = temp2 > -1 ? temp2 : 0;
+            cb_Type.Items.Clear();
+            cb_Type.Items.AddRange(myDbSetting.MY_Type);
+            cb_Type.SelectedIndex = temp2;
+
+            #endregion
+
+            myProfileButton.Refresh();
+            myIDButton.Refresh();
+            myDownloadButton.Refresh();
+            myCalendarButton.Refresh();
+            myChartButton.Refresh();
+            myPrintButton.Refresh();
+        }
+
         //切到en
         private void radioButton1_Click(object sender, EventArgs e)
         {

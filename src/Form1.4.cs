@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 //------------
 using System.Data.SQLite;
-using Ini;
 
 using System.Threading;
 

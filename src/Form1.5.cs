@@ -230,7 +230,7 @@ namespace Diabetes_Management_APP
                     // the row's own unit, and the unit column below shows the profile's unit
                     // rather than the stored row's.
                     time = double2String(mRow["VALUE"].ToString(), t1.Rows[0]["BloodGlucose_Unit"].ToString(), mRow["BloodGlucose_Unit"].ToString());
-                    checkBloodGlucose_Unit(t1.Rows[0]["BloodGlucose_Unit"].ToString(), Convert.ToDouble(time), ref time);
+                    checkBloodGlucose_Unit(t1.Rows[0]["BloodGlucose_Unit"].ToString(), Convert.ToDouble(time), out time);
 
                     // Stored date and time are rewritten as 24-hour "yyyy/MM/dd HH:mm".
                     result.Rows.Add(DateTime.Parse(mRow["DATE_TIME"].ToString()).ToString("yyyy/MM/dd HH:mm"), t1.Rows[0]["BloodGlucose_Unit"].ToString(), time);

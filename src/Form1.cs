@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Calendar.NET;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using UsbLibrary;
 using Diabetes_Management_APP.myClassFun;
 
@@ -974,5 +975,211 @@ namespace Diabetes_Management_APP
             }
             return setResult;
         }
+    
+
+        #region 表單欄位與啟動
+
+        private Dictionary<string, object> sqliteIndfo = new Dictionary<string, object>();
+        private myDB myDB_temp = new myDB();
+        private int ProfileIndex = 0;
+        private int myUseProfileIndex = 0;
+        private string BloodGlucose_Unit = "";
+        private bool isLanguageEN = true;
+        private bool isShowMeterFlag = false;
+        private bool setIDFirstResult = false;
+        private bool cbCanUse = false;
+        private DateTime startDT = DateTime.Today;
+        private DateTime endDT = DateTime.Today;
+        private int zoomStep = 0;
+        private double[,] axisXZoomSet = new double[10, 2];
+        private int setLL = (int)GLUCOSE_VAL.LO;
+        private int setHL = (int)GLUCOSE_VAL.HI;
+        private UsbMeter usbmeter = new UsbMeter();
+        private GifImage gifImage = new GifImage(Resource1.myMeter_gif);
+
+        // Texts of the current language, set by setLanguageEN / setLanguageHL.
+        private string noDataString, choiceUserID, setIDFirst, Meter_is_Connect, myHelp, connect_Meter_Error,
+            Success, Failure, Download_Status, is_change, contexString, titleString, messageOKString,
+            messageFailString, messageEmail, checkItem, checkID, messageDeleteOKString, messageDeleteFailString,
+            messageUpdateOKString, messageEditFailString, comboxAddUser, sameID, tempHello, mailError, Each_Meal,
+            Time_Set, ChoiceIDfirst, UpdateOK, Chart1ToolTip, myVALUE, myDATE_TIME, myBloodGlucose_Unit,
+            valueHigh, valueLow, valueQualified, mailbodyString;
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            myClass1.aboutPathInfo();
+            myDB_temp.creatDB(myDbSetting.MyDB_PATH, myDbSetting.DB_NAME, new string[] {
+                myDbSetting.TABLE_PROFILE_SET, myDbSetting.TABLE_USER_SET, myDbSetting.TABLE_SENSER_DATA_SET,
+                myDbSetting.TABLE_DAILY_REPORT_DATA, myDbSetting.TABLE_LANGUAGE_SET });
+            myClass1.iniMyControal(cb_Frequent_Doing, cb_Frequent_Day, cb_Type, cb_AddUserStatus);
+            cb_AddUserStatus.SelectedIndex = 0;
+            //16個時間選單,每半小時一格
+            foreach (ComboBox timeBox in new ComboBox[] { cb_SleepStart, cb_SleepStartTo, cb_BreakfastBefore,
+                cb_BreakfastBeforeTo, cb_BreakfastAfter, cb_BreakfastAfterTo, cb_LunchBefore, cb_LunchBeforeTo,
+                cb_LunchAfter, cb_LunchAfterTo, cb_DinnerBefore, cb_DinnerBeforeTo, cb_DinnerAfter,
+                cb_DinnerAfterTo, cb_Evening, cb_EveningTo })
+            {
+                timeBox.Items.AddRange(myClass1.iniTimeArray().ToArray());
+            }
+            rb_Unit_CheckedChanged(null, null);
+            radioButton1_Click_1(null, null);
+            pictureBox2.Image = gifImage.GetFrame(0);
+            applyLanguage(myLanguageSetting.MyLanguage != "NL");
+            getFirstName_byMY_PROFILE_INDEX(myDbSetting.TABLE_PROFILE_SET, isLanguageEN);
+            cbCanUse = comboBox1.Items.Count > 1;
+            doChange();
+            // Without any profile the user starts by adding one.
+            myClass1.showButtonInfo(cbCanUse ? myCalendarButton.Tag.ToString() : myProfileButton.Tag.ToString(), calendar1, MY_CHART,
+                MY_PROFILE, MY_ID_SETTING, lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1);
+        }
+
+        private void applyLanguage(bool isEN)
+        {
+            isLanguageEN = isEN;
+            if (isEN)
+                setLanguageEN(isLanguageEN);
+            else
+                setLanguageHL(isLanguageEN);
+            changeLanguageToCalendar();
+        }
+
+        //行事曆與列印的語系
+        private void changeLanguageToCalendar()
+        {
+            calendar1._isLanguageEN = isLanguageEN;
+            MY_PrintDGV.isLanguageEN = isLanguageEN;
+            radioButton1.Checked = isLanguageEN;
+            radioButton2.Checked = !isLanguageEN;
+            calendar1.Invalidate();
+        }
+
+        //使用者清單是否可用
+        private void doChange()
+        {
+            comboBox1.Enabled = cbCanUse;
+        }
+
+        private void rb_Unit_CheckedChanged(object sender, EventArgs e)
+        {
+            myDbSetting.Weight_Unit = rb_Weight1.Checked ? "pound" : "kg";
+            myDbSetting.Height_Unit = rb_Height1.Checked ? "inch" : "cm";
+            myDbSetting.Gender_Unit = rb_Gender1.Checked ? "Male" : "Female";
+            myDbSetting.Smoker_Unit = rb_Smoker1.Checked ? "No" : "Yes";
+            myDbSetting.BloodGlucose_Unit = rb_BG1.Checked ? "mg/dL" : "mmol/L";
+        }
+
+        private void myCalendarButton_Click(object sender, EventArgs e)
+        {
+            myClass1.showButtonInfo(myCalendarButton.Tag.ToString(), calendar1, MY_CHART, MY_PROFILE, MY_ID_SETTING,
+                lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1);
+        }
+
+        private void myButtonCheck1_Click(object sender, EventArgs e)
+        {
+            bool show = myButtonCheck1.Tag.ToString() == "SHOW";
+            comboBox1.Visible = show;
+            myButtonCheck1.Tag = show ? "DISABLE" : "SHOW";
+        }
+
+        //使用者自己選的項目
+        private void comboBox1_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            myUseProfileIndex = comboBox1.SelectedIndex;
+            cbEvenCase(comboBox1.SelectedIndex, comboBox1.SelectedItem.ToString(), ref ProfileIndex, ref BloodGlucose_Unit);
+        }
+
+        /// <summary>
+        /// Index 0 is the "add user" entry: the profile fields are cleared for a new profile.
+        /// Any other entry loads that profile, its saved language and its readings.
+        /// </summary>
+        private void cbEvenCase(int index, string name, ref int profileIndex, ref string unit)
+        {
+            setIDFirstResult = false;
+            if (index == 0)
+            {
+                foreach (TextBox box in new TextBox[] { tx_FirstName, tx_LastName, tx_HomePhone, tx_Mobile, tx_Email,
+                    tx_Address, tx_Weight, tx_Height, tx_BeforEachMeal, tx_BeforEachMealTo, tx_AfterEachMeal,
+                    tx_AfterEachMealTo, tx_OverallRange, tx_OverallRangeTo })
+                {
+                    box.Text = "";
+                }
+                dateTimePicker1.Value = DateTime.Today;
+                profileIndex = 0;
+                unit = "";
+                calendar1.ClearEntries();
+                myClass1.showButtonInfo(myProfileButton.Tag.ToString(), calendar1, MY_CHART, MY_PROFILE, MY_ID_SETTING,
+                    lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1);
+                return;
+            }
+            getSelectName_byMY_PROFILE_INDEX(myDbSetting.TABLE_PROFILE_SET, myDbSetting.TABLE_USER_SET, name, ref profileIndex, ref unit);
+            sqliteIndfo.Clear();
+            sqliteIndfo["MY_PROFILE_INDEX"] = profileIndex;
+            DataTable language = myDB_temp.selectData("select * from " + myDbSetting.TABLE_LANGUAGE_SET +
+                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX ;", sqliteIndfo);
+            if (language.Rows.Count > 0 && (language.Rows[0]["LANGUAGE"].ToString() == "EN") != isLanguageEN)
+            {
+                applyLanguage(!isLanguageEN);
+            }
+            getSelectValue_byMY_PROFILE_INDEX(myDbSetting.TABLE_SENSER_DATA_SET, profileIndex);
+            myClass1.showButtonInfo(myCalendarButton.Tag.ToString(), calendar1, MY_CHART, MY_PROFILE, MY_ID_SETTING,
+                lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1);
+        }
+
+        //讀取量測值到行事曆
+        private void getSelectValue_byMY_PROFILE_INDEX(string TABLE_NAME, int MY_PROFILE_INDEX)
+        {
+            calendar1.ClearEntries();
+            sqliteIndfo.Clear();
+            sqliteIndfo["MY_PROFILE_INDEX"] = MY_PROFILE_INDEX;
+            DataTable dataTable = myDB_temp.selectData("select * from " + TABLE_NAME +
+                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX ORDER BY DATE_TIME;", sqliteIndfo);
+            foreach (DataRow DR in dataTable.Rows)
+            {
+                calendar1.AddEntry(Convert.ToDateTime(DR["DATE_TIME"].ToString()),
+                    DR["TIME"] + " " + DR["VALUE"] + " " + DR["BloodGlucose_Unit"]);
+            }
+            calendar1.Invalidate();
+        }
+
+        //點選日期: 當天的報告
+        private void calendar1_DayClicked(object sender, DateTime day)
+        {
+            lb_Print_SB.Text = day.ToString("yyyy/MM/dd");
+            sqliteIndfo.Clear();
+            sqliteIndfo["MY_PROFILE_INDEX"] = ProfileIndex;
+            sqliteIndfo["DATE"] = lb_Print_SB.Text;
+            DataTable profile = myDB_temp.selectData("select * from " + myDbSetting.TABLE_PROFILE_SET +
+                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX ;", sqliteIndfo);
+            string unit = profile.Rows.Count > 0 ? profile.Rows[0]["BloodGlucose_Unit"].ToString() : "mg/dL";
+            DataTable readings = myDB_temp.selectData("select * from " + myDbSetting.TABLE_SENSER_DATA_SET +
+                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX AND DATE=@DATE ;", sqliteIndfo);
+            List<double> values = new List<double>();
+            foreach (DataRow DR in readings.Rows)
+            {
+                values.Add(senserValue2Double(DR["VALUE"].ToString(), unit, DR["BloodGlucose_Unit"].ToString()));
+            }
+            bool any = values.Count > 0;
+            tx_Daily_Avg.Text = dailyCaption(tx_Daily_Avg) + (any ? Math.Round(myClass1.AVG(values), 1) + " " + unit : "");
+            tx_Daily_Max.Text = dailyCaption(tx_Daily_Max) + (any ? values.Max() + " " + unit : "");
+            tx_Daily_Min.Text = dailyCaption(tx_Daily_Min) + (any ? values.Min() + " " + unit : "");
+            DataTable note = myDB_temp.selectData("select * from " + myDbSetting.TABLE_DAILY_REPORT_DATA +
+                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX AND DATE=@DATE ;", sqliteIndfo);
+            rb_DailyMessage.Text = note.Rows.Count > 0 ? note.Rows[0]["MESSAGE_TXT"].ToString() : "";
+            myClass1.showButtonInfo("DailyReport", calendar1, MY_CHART, MY_PROFILE, MY_ID_SETTING,
+                lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1);
+        }
+
+        // The caption the language set, up to its colon.
+        private string dailyCaption(TextBox box)
+        {
+            return box.Text.Substring(0, box.Text.IndexOf(':') + 1) + " ";
+        }
+
+        #endregion
     }
 }

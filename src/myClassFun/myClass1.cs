@@ -46,8 +46,17 @@ namespace Diabetes_Management_APP.myClassFun
 
             DirectoryInfo info = new DirectoryInfo(folder);
 
-            DirectorySecurity security = info.GetAccessControl(
-                AccessControlSections.Access);
+            DirectorySecurity security;
+            try
+            {
+                security = info.GetAccessControl(
+                    AccessControlSections.Access);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No access-control lists on this platform (Mono): nothing is modified.
+                return false;
+            }
 
 
             bool modified;
