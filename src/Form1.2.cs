@@ -373,7 +373,6 @@ namespace Diabetes_Management_APP
         }
         private void getSelectNameToViewer_AfterSave()
         {
-            cbCanUse = true;
             // FindString matches a prefix, ignoring case, and returns the first hit, so "Ann_Lee"
             // would also select "Ann_Leeds" if that comes first.
             int resultIndex = comboBox1.FindString(tx_FirstName.Text + "_" + tx_LastName.Text);
@@ -461,7 +460,7 @@ namespace Diabetes_Management_APP
                         tx_HomePhone.Text =ds.Rows[0]["HomePhone"].ToString();
                         tx_Mobile.Text =ds.Rows[0]["Mobile"].ToString();
                         tx_Email.Text =ds.Rows[0]["Email"].ToString();
-
+                        dateTimePicker1.Value = Convert.ToDateTime(ds.Rows[0]["Birthday"].ToString());
                         tx_Address.Text = ds.Rows[0]["Address"].ToString();
                         // Each unit check below selects the first button only on an exact,
                         // case-sensitive match ("pound", "inch", "Male", "No"). Any other value,

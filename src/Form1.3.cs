@@ -120,9 +120,6 @@ namespace Diabetes_Management_APP
             label_Evenig.Text = "Soir";
            bt_UserSetSave.Text="Sauvegarder";
 
-            // Rebuilds the profile combo in the chosen language and keeps ProfileIndex selected.
-            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
-
             label2IwnatTo.Text="Rapport sur la glycémie";
             gb_Print_Date.Text = "Impression de"; //gb_Print_Date
             rb_Print_LastWeek.Text="La semaine dernière";//rb_Print_LastWeek
@@ -319,6 +316,10 @@ namespace Diabetes_Management_APP
             myChartButton.Refresh();
             myPrintButton.Refresh();
 
+            // Rebuilds the profile combo, its first entry comboxAddUser in the chosen language, and
+            // keeps the selected profile.
+            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
+
 
 
 
@@ -403,8 +404,6 @@ namespace Diabetes_Management_APP
             label_DinnerAfter.Text = "After";
             label_Evenig.Text = "Evening";
             bt_UserSetSave.Text = "Save";
-
-            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
 
             label2IwnatTo.Text = "Blood glucose report";
             gb_Print_Date.Text = "Print from"; //gb_Print_Date
@@ -555,6 +554,10 @@ namespace Diabetes_Management_APP
             myCalendarButton.Refresh();
             myChartButton.Refresh();
             myPrintButton.Refresh();
+
+            // Rebuilds the profile combo, its first entry comboxAddUser in the chosen language, and
+            // keeps the selected profile.
+            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
         }
 
         //切到en
@@ -565,7 +568,7 @@ namespace Diabetes_Management_APP
             if(!isLanguageEN)
             {
                 isLanguageEN = true;
-                setLanguageEN(isLanguageEN);
+                applyLanguage(isLanguageEN);
             }          
         }
 
@@ -577,7 +580,7 @@ namespace Diabetes_Management_APP
                    
                 int temp = this.comboBox1.SelectedIndex;
                 isLanguageEN = false;
-                setLanguageHL(isLanguageEN);
+                applyLanguage(isLanguageEN);
 
 
             }

@@ -205,11 +205,11 @@ namespace Diabetes_Management_APP
                         if (B1)
                         {
                             iDateVal = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString());
-                            // The threshold goes through the same conversion call as this row's
-                            // reading, so both sides of the comparison below are in the same unit.
-                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString(), BloodGlucose_Unit, row["BloodGlucose_Unit"].ToString());
+                            // The thresholds are stored in the profile's unit, the unit the reading is
+                            // converted into, so both sides of the comparison below are in that unit.
+                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             gapValue = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString());
-                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString(), BloodGlucose_Unit, row["BloodGlucose_Unit"].ToString());
+                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             CDT = true;
                         }
 
@@ -219,9 +219,9 @@ namespace Diabetes_Management_APP
                         if (B2)
                         {
                             iDateVal = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString());
-                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString(), BloodGlucose_Unit, row["BloodGlucose_Unit"].ToString());
+                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             gapValue = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString());
-                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString(), BloodGlucose_Unit, row["BloodGlucose_Unit"].ToString());
+                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             CDT = true;
                         }
 

@@ -439,6 +439,12 @@ namespace Diabetes_Management_APP
             // The caller owns the returned bitmap and is responsible for disposing it.
             Bitmap MyBitmap = new Bitmap(ctl.Width, ctl.Height);
             ctl.DrawToBitmap(MyBitmap, new Rectangle(0, 0, ctl.Width, ctl.Height));
+            // Mono's DrawToBitmap draws the control without its children, so each visible child is
+            // drawn over it at its place, the bottom of the z-order first.
+            for (int i = ctl.Controls.Count - 1; i >= 0; i--)
+                if (ctl.Controls[i].Visible)
+                    using (Bitmap part = GetControlImage(ctl.Controls[i]))
+                    using (Graphics g = Graphics.FromImage(MyBitmap)) g.DrawImage(part, ctl.Controls[i].Location);
             return MyBitmap;
         }
         private void printDocument_BeginPrint(object sender, PrintEventArgs e)

@@ -916,6 +916,11 @@ namespace Diabetes_Management_APP
                                             this.tx_FirstName.Text, this.tx_LastName.Text);
                         if (flagTest)
                         {
+                            // Reload: the ranges may now be in the new unit, addLanguageInfo emptied
+                            // BloodGlucose_Unit, and the list shows the name as saved.
+                            resetCombox(myDbSetting.TABLE_PROFILE_SET, isLanguageEN, ProfileIndex);
+                            getSelectName_byMY_PROFILE_INDEX(myDbSetting.TABLE_PROFILE_SET, myDbSetting.TABLE_USER_SET,
+                                tx_FirstName.Text + "_" + tx_LastName.Text, ref ProfileIndex, ref BloodGlucose_Unit);
                             if (!cbCanUse)
                             {
                                 cbCanUse = true;
@@ -1001,9 +1006,10 @@ namespace Diabetes_Management_APP
         private string noDataString, choiceUserID, setIDFirst, Meter_is_Connect, myHelp, connect_Meter_Error,
             Success, Failure, Download_Status, is_change, contexString, titleString, messageOKString,
             messageFailString, messageEmail, checkItem, checkID, messageDeleteOKString, messageDeleteFailString,
-            messageUpdateOKString, messageEditFailString, comboxAddUser, sameID, tempHello, mailError, Each_Meal,
+            messageUpdateOKString, messageEditFailString, sameID, tempHello, mailError, Each_Meal,
             Time_Set, ChoiceIDfirst, UpdateOK, Chart1ToolTip, myVALUE, myDATE_TIME, myBloodGlucose_Unit,
             valueHigh, valueLow, valueQualified, mailbodyString;
+        private string comboxAddUser = "Add new user";
 
         public Form1()
         {
@@ -1040,12 +1046,23 @@ namespace Diabetes_Management_APP
 
         private void applyLanguage(bool isEN)
         {
+            // The texts overwrite the daily report's title (its day) and figures: an open report is
+            // filled again, keeping the note being typed.
+            DateTime day;
+            bool dailyOpen = DateTime.TryParseExact(lb_Print_SB.Text, "yyyy/MM/dd", null,
+                System.Globalization.DateTimeStyles.None, out day) && lb_Print_SB.Visible;
+            string note = rb_DailyMessage.Text;
             isLanguageEN = isEN;
             if (isEN)
                 setLanguageEN(isLanguageEN);
             else
                 setLanguageHL(isLanguageEN);
             changeLanguageToCalendar();
+            if (dailyOpen)
+            {
+                calendar1_DayClicked(calendar1, day);
+                rb_DailyMessage.Text = note;
+            }
         }
 
         //行事曆與列印的語系
@@ -1053,6 +1070,7 @@ namespace Diabetes_Management_APP
         {
             calendar1._isLanguageEN = isLanguageEN;
             MY_PrintDGV.isLanguageEN = isLanguageEN;
+            myButtonCheck1.isLanguage_EN = isLanguageEN;
             radioButton1.Checked = isLanguageEN;
             radioButton2.Checked = !isLanguageEN;
             calendar1.Invalidate();
@@ -1100,11 +1118,16 @@ namespace Diabetes_Management_APP
         private void cbEvenCase(int index, string name, ref int profileIndex, ref string unit)
         {
             setIDFirstResult = false;
+            // The ID view is emptied first: a profile without settings must not show the previous one's.
+            foreach (Control box in MY_ID_SETTING.Controls)
+            {
+                if (box is TextBox) box.Text = "";
+                if (box is ComboBox) ((ComboBox)box).SelectedIndex = -1;
+            }
             if (index == 0)
             {
                 foreach (TextBox box in new TextBox[] { tx_FirstName, tx_LastName, tx_HomePhone, tx_Mobile, tx_Email,
-                    tx_Address, tx_Weight, tx_Height, tx_BeforEachMeal, tx_BeforEachMealTo, tx_AfterEachMeal,
-                    tx_AfterEachMealTo, tx_OverallRange, tx_OverallRangeTo })
+                    tx_Address, tx_Weight, tx_Height })
                 {
                     box.Text = "";
                 }

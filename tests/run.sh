@@ -15,4 +15,4 @@ out=tests/bin/Release/net48
 cp "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* "$out"/
 gcc -shared -fPIC -o "$out"/ptyfix.so stubs/meter/ptyfix.c -ldl
 cd "$out"
-xvfb-run -a mono xunit.console.exe Tests.dll -parallel none -noshadow "$@"
+LD_PRELOAD="$PWD/ptyfix.so" xvfb-run -a mono xunit.console.exe Tests.dll -parallel none -noshadow "$@"
