@@ -345,8 +345,9 @@ namespace Diabetes_Management_APP
             objSheet.Cells[1, 2] = "Measured Time";
             objSheet.Cells[1, 3] = "Unit";
             objSheet.Cells[1, 4] = "Value";
-            // Export data.
-            for (int i = 0; i < dGV.RowCount - 1; i++)
+            // Export data. The grid has no new-row line (AllowUserToAddRows is off), so every row is
+            // a reading.
+            for (int i = 0; i < dGV.RowCount; i++)
             {
                 // Excel cells start at 1 and row 1 holds the headers, so grid row i goes to sheet
                 // row i + 2, with column 1 holding the running number.
@@ -399,9 +400,9 @@ namespace Diabetes_Management_APP
         private void bt_PrintChart_Click(object sender, EventArgs e)
         {
             printDocument.DocumentName = "Print Chart";
-            // PaperSize measures in hundredths of an inch; RawKind is set to A4 so the printer
-            // picks that paper.
-            PaperSize psize = new PaperSize("Your Paper Name", 210, 274);
+            // PaperSize measures in hundredths of an inch: A4 is 827 by 1169. RawKind is set to A4
+            // so the printer picks that paper; Mono lays the page out from the size itself.
+            PaperSize psize = new PaperSize("A4", 827, 1169);
             psize.RawKind = (int)PaperKind.A4;
             printDocument.DefaultPageSettings.PaperSize = psize;
             printDocument.BeginPrint += new PrintEventHandler(printDocument_BeginPrint);
@@ -417,8 +418,15 @@ namespace Diabetes_Management_APP
                 pageSetupDialog.Document = printDocument;
                 if (DialogResult.OK == pageSetupDialog.ShowDialog())
                 {
+                    // Mono's print dialog leaves the document a printing controller that Mono's preview
+                    // prints with instead of previewing, and that preview's print button (the first of
+                    // its ToolBar) does not print: both are set here. The framework's own preview has a
+                    // ToolStrip and prints itself.
+                    printDocument.PrintController = new StandardPrintController();
                     PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog();
                     printPreviewDialog.Document = printDocument;
+                    foreach (ToolBar toolBar in printPreviewDialog.Controls.OfType<ToolBar>())
+                        toolBar.ButtonClick += (s, a) => { if (toolBar.Buttons.IndexOf(a.Button) == 0) { printDocument.PrintController = new StandardPrintController(); printDocument.Print(); } };
                     if (DialogResult.OK == printPreviewDialog.ShowDialog())
                         printDocument.Print();
                 }
@@ -453,8 +461,11 @@ namespace Diabetes_Management_APP
         //頁面繪列印圖像
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // The chart is drawn at full size, 50 units in from the graphics origin.
-            e.Graphics.DrawImage(GetControlImage(MY_CHART), 50, 50);
+            // The chart is drawn 50 units in from the graphics origin, a pixel a unit, shrunk to fit
+            // the page when it is wider or taller.
+            Bitmap chart = GetControlImage(MY_CHART);
+            float scale = Math.Min(1f, Math.Min((e.PageBounds.Width - 100f) / chart.Width, (e.PageBounds.Height - 100f) / chart.Height));
+            e.Graphics.DrawImage(chart, 50, 50, chart.Width * scale, chart.Height * scale);
         }
         #endregion
 

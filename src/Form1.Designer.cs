@@ -301,7 +301,7 @@ namespace Diabetes_Management_APP
             this.MY_CHART.Location = new System.Drawing.Point(140, 50);
             this.MY_CHART.Name = "MY_CHART";
             this.MY_CHART.Size = new System.Drawing.Size(840, 610);
-            this.MY_CHART.Text = "Chart";
+            this.MY_CHART.Text = "";
             this.MY_PROFILE.Controls.Add(this.textBox6);
             this.MY_PROFILE.Controls.Add(this.tx_FirstName);
             this.MY_PROFILE.Controls.Add(this.textBox5);
@@ -343,7 +343,7 @@ namespace Diabetes_Management_APP
             this.MY_PROFILE.Location = new System.Drawing.Point(140, 50);
             this.MY_PROFILE.Name = "MY_PROFILE";
             this.MY_PROFILE.Size = new System.Drawing.Size(840, 610);
-            this.MY_PROFILE.Text = "Profile";
+            this.MY_PROFILE.Text = "";
             this.MY_ID_SETTING.Controls.Add(this.label_Before_each_meal);
             this.MY_ID_SETTING.Controls.Add(this.tx_BeforEachMeal);
             this.MY_ID_SETTING.Controls.Add(this.label11);
@@ -392,7 +392,7 @@ namespace Diabetes_Management_APP
             this.MY_ID_SETTING.Location = new System.Drawing.Point(140, 50);
             this.MY_ID_SETTING.Name = "MY_ID_SETTING";
             this.MY_ID_SETTING.Size = new System.Drawing.Size(840, 610);
-            this.MY_ID_SETTING.Text = "ID Setting";
+            this.MY_ID_SETTING.Text = "";
             this.lb_Print_SB.Controls.Add(this.tx_Daily_Avg);
             this.lb_Print_SB.Controls.Add(this.tx_Daily_Max);
             this.lb_Print_SB.Controls.Add(this.tx_Daily_Min);

@@ -971,7 +971,7 @@ namespace Diabetes_Management_APP
                 if (setResult)
                 {
                     myDB_temp.upLoadData(myTableName, sqliteIndfo,
-                                                "TIME_TICK_INDEX", DATE_TIME.Ticks.ToString());
+                                                "TIME_TICK_INDEX", sqliteIndfo["TIME_TICK_INDEX"]);
                 }
                 else
                 {
