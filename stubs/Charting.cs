@@ -304,7 +304,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public double PixelPositionToValue(double position)
         {
             Rectangle legend;
-            Rectangle plot = Chart.Layout(out legend);
+            Rectangle plot = Chart.PlotLayout(out legend);
             double min, max;
             Range(out min, out max);
             if (isX) return min + (position - plot.Left) * (max - min) / plot.Width;
@@ -430,7 +430,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         // The plot rectangle (the pie's square for a pie) and the legend box; used by the painter
         // and by PixelPositionToValue.
-        internal Rectangle Layout(out Rectangle legend)
+        internal Rectangle PlotLayout(out Rectangle legend)
         {
             Rectangle r = ClientRectangle;
             r.Inflate(-5, -5);
@@ -460,7 +460,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Graphics g = e.Graphics;
             using (Brush b = new SolidBrush(BackColor)) g.FillRectangle(b, ClientRectangle);
             Rectangle legend;
-            Rectangle plot = Layout(out legend);
+            Rectangle plot = PlotLayout(out legend);
             int top = 5;
             using (Font f = new Font(Font.FontFamily, Font.Size + 2, FontStyle.Bold))
             using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center })
