@@ -419,14 +419,12 @@ namespace Diabetes_Management_APP
                 if (DialogResult.OK == pageSetupDialog.ShowDialog())
                 {
                     // Mono's print dialog leaves the document a printing controller that Mono's preview
-                    // prints with instead of previewing, and that preview's print button (the first of
-                    // its ToolBar) does not print: both are set here. The framework's own preview has a
-                    // ToolStrip and prints itself.
+                    // prints with instead of previewing; its preview's print button is hooked up as the
+                    // printed report's is.
                     printDocument.PrintController = new StandardPrintController();
                     PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog();
                     printPreviewDialog.Document = printDocument;
-                    foreach (ToolBar toolBar in printPreviewDialog.Controls.OfType<ToolBar>())
-                        toolBar.ButtonClick += (s, a) => { if (toolBar.Buttons.IndexOf(a.Button) == 0) { printDocument.PrintController = new StandardPrintController(); printDocument.Print(); } };
+                    MY_PrintDGV.printFromPreviewToolBar(printPreviewDialog, printDocument);
                     if (DialogResult.OK == printPreviewDialog.ShowDialog())
                         printDocument.Print();
                 }

@@ -1140,10 +1140,7 @@ namespace Diabetes_Management_APP
                 return;
             }
             getSelectName_byMY_PROFILE_INDEX(myDbSetting.TABLE_PROFILE_SET, myDbSetting.TABLE_USER_SET, name, ref profileIndex, ref unit);
-            sqliteIndfo.Clear();
-            sqliteIndfo["MY_PROFILE_INDEX"] = profileIndex;
-            DataTable language = myDB_temp.selectData("select * from " + myDbSetting.TABLE_LANGUAGE_SET +
-                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX ;", sqliteIndfo);
+            DataTable language = getProcessUploadInfo(profileIndex.ToString(), myDbSetting.TABLE_LANGUAGE_SET);
             if (language.Rows.Count > 0 && (language.Rows[0]["LANGUAGE"].ToString() == "EN") != isLanguageEN)
             {
                 applyLanguage(!isLanguageEN);
@@ -1173,12 +1170,11 @@ namespace Diabetes_Management_APP
         private void calendar1_DayClicked(object sender, DateTime day)
         {
             lb_Print_SB.Text = day.ToString("yyyy/MM/dd");
+            DataTable profile = getProcessUploadInfo(ProfileIndex.ToString(), myDbSetting.TABLE_PROFILE_SET);
+            string unit = profile.Rows.Count > 0 ? profile.Rows[0]["BloodGlucose_Unit"].ToString() : "mg/dL";
             sqliteIndfo.Clear();
             sqliteIndfo["MY_PROFILE_INDEX"] = ProfileIndex;
             sqliteIndfo["DATE"] = lb_Print_SB.Text;
-            DataTable profile = myDB_temp.selectData("select * from " + myDbSetting.TABLE_PROFILE_SET +
-                " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX ;", sqliteIndfo);
-            string unit = profile.Rows.Count > 0 ? profile.Rows[0]["BloodGlucose_Unit"].ToString() : "mg/dL";
             DataTable readings = myDB_temp.selectData("select * from " + myDbSetting.TABLE_SENSER_DATA_SET +
                 " where  MY_PROFILE_INDEX = @MY_PROFILE_INDEX AND DATE=@DATE ;", sqliteIndfo);
             List<double> values = new List<double>();

@@ -25,17 +25,14 @@ namespace Tests
             ui.Get<RadioButton>("rb_Gender2").Checked = true;
             ui.Get<RadioButton>(unit == "mg/dL" ? "rb_BG1" : "rb_BG2").Checked = true;
             ui.Click("button2");
-            users.SelectedIndex = users.FindStringExact(first + "_Moreau");
-            ui.Call("comboBox1_SelectionChangeCommitted", users, EventArgs.Empty);
+            CalendarTests.Choose(ui, first + "_Moreau");
         }
 
         // ID settings in mg/dL: before meals 80-130, after 90-180, overall 70-200; breakfast 06:00-07:30 /
         // 08:00-09:30, lunch 11:00-12:00 / 12:30-14:00, dinner 17:30-18:30 / 19:00-20:30, evening 21:00-23:30.
         public static void SetRanges(Ui ui)
         {
-            string[] boxes = { "tx_BeforEachMeal", "tx_BeforEachMealTo", "tx_AfterEachMeal", "tx_AfterEachMealTo", "tx_OverallRange", "tx_OverallRangeTo" };
-            string[] values = { "80", "130", "90", "180", "70", "200" };
-            for (int i = 0; i < boxes.Length; i++) ui.Get<TextBox>(boxes[i]).Text = values[i];
+            ProfileSteps.Ranges(ui, "80", "130", "90", "180", "70", "200");
             string[] times = { "cb_SleepStart", "00:00", "cb_SleepStartTo", "05:30", "cb_BreakfastBefore", "06:00", "cb_BreakfastBeforeTo", "07:30",
                 "cb_BreakfastAfter", "08:00", "cb_BreakfastAfterTo", "09:30", "cb_LunchBefore", "11:00", "cb_LunchBeforeTo", "12:00",
                 "cb_LunchAfter", "12:30", "cb_LunchAfterTo", "14:00", "cb_DinnerBefore", "17:30", "cb_DinnerBeforeTo", "18:30",

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -16,15 +15,7 @@ namespace Tests
         // Stored readings as "DATE TIME VALUE UNIT", in time order.
         static List<string> Rows()
         {
-            List<string> rows = new List<string>();
-            using (SQLiteConnection conn = new SQLiteConnection("data source=" + Ui.DbFile))
-            {
-                conn.Open();
-                SQLiteCommand cmd = new SQLiteCommand("select DATE, TIME, VALUE, BloodGlucose_Unit from SENSER_DATA_SET order by DATE_TIME", conn);
-                using (SQLiteDataReader r = cmd.ExecuteReader())
-                    while (r.Read()) rows.Add(r[0] + " " + r[1] + " " + r[2] + " " + r[3]);
-            }
-            return rows;
+            return CalendarTests.Rows("select DATE||' '||TIME||' '||VALUE||' '||BloodGlucose_Unit from SENSER_DATA_SET order by DATE_TIME");
         }
 
         static object Static(string name)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,14 +11,7 @@ namespace Tests
         {
             Ui.Run(ui =>
             {
-                List<string> tables = new List<string>();
-                using (SQLiteConnection conn = new SQLiteConnection("data source=" + Ui.DbFile))
-                {
-                    conn.Open();
-                    SQLiteCommand cmd = new SQLiteCommand("select name from sqlite_master where type='table'", conn);
-                    using (SQLiteDataReader r = cmd.ExecuteReader())
-                        while (r.Read()) tables.Add(r.GetString(0));
-                }
+                List<string> tables = CalendarTests.Rows("select name from sqlite_master where type='table'");
                 foreach (string t in new[] { "PROFILE_SET", "USER_SET", "SENSER_DATA_SET", "DAILY_REPORT_DATA", "LANGUAGE_SET" })
                     Assert.Contains(t, tables);
                 ComboBox users = ui.Get<ComboBox>("comboBox1");

@@ -56,24 +56,31 @@ namespace Diabetes_Management_APP.myClassFun
                 preview.Document = document;
                 preview.Width = 800;
                 preview.Height = 600;
-                // Mono's preview dialog has an old ToolBar whose print button (the first) does not
-                // print; the framework's own dialog has a ToolStrip and is left as it is.
-                foreach (Control control in preview.Controls)
-                {
-                    ToolBar toolBar = control as ToolBar;
-                    if (toolBar != null)
-                    {
-                        toolBar.ButtonClick += (s, e) =>
-                        {
-                            if (toolBar.Buttons.IndexOf(e.Button) == 0)
-                            {
-                                document.PrintController = new StandardPrintController();
-                                document.Print();
-                            }
-                        };
-                    }
-                }
+                printFromPreviewToolBar(preview, document);
                 preview.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Mono's preview dialog has an old ToolBar whose print button (the first) does not print: it
+        /// prints the document here. The framework's own dialog has a ToolStrip and is left as it is.
+        /// </summary>
+        public static void printFromPreviewToolBar(PrintPreviewDialog preview, PrintDocument document)
+        {
+            foreach (Control control in preview.Controls)
+            {
+                ToolBar toolBar = control as ToolBar;
+                if (toolBar != null)
+                {
+                    toolBar.ButtonClick += (s, e) =>
+                    {
+                        if (toolBar.Buttons.IndexOf(e.Button) == 0)
+                        {
+                            document.PrintController = new StandardPrintController();
+                            document.Print();
+                        }
+                    };
+                }
             }
         }
 
