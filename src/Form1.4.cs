@@ -88,6 +88,7 @@ namespace Diabetes_Management_APP
 
             Title t = new Title();
             Chart1.Titles[0].Text = BloodGlucose_Unit;
+            Chart1.Titles[0].Visible = true;
 
             // 設定 顯示方塊 的狀態 為啟用
 

@@ -116,9 +116,8 @@ namespace Diabetes_Management_APP
                             {
                                 testString = testStrings[testStrings.Length - 1].ToString();
                                 DateTime DATE_TIME = System.Convert.ToDateTime(NEW_DATE + " " + NEW_TIME);
-                                BloodGlucose_Unit = "mg/dL";
                                 this.UpdateSensorData(ProfileIndex, NEW_DATE, NEW_TIME, DATE_TIME, testString,
-                                                            myDbSetting.TABLE_SENSER_DATA_SET, BloodGlucose_Unit);
+                                                            myDbSetting.TABLE_SENSER_DATA_SET, "mg/dL");
                                 syncSuccess = true;
                                 ii++;
                             }
@@ -306,9 +305,8 @@ namespace Diabetes_Management_APP
                         {
                             testString = s_C[s_C.Length - 1].ToString();
                             DateTime DATE_TIME = System.Convert.ToDateTime(NEW_DATE + " " + NEW_TIME);
-                            BloodGlucose_Unit = "mg/dL";
                             this.UpdateSensorData(ProfileIndex, NEW_DATE, NEW_TIME, DATE_TIME, testString,
-                                                        myDbSetting.TABLE_SENSER_DATA_SET, BloodGlucose_Unit);
+                                                        myDbSetting.TABLE_SENSER_DATA_SET, "mg/dL");
                             syncSuccess = true;
                             iCnnt++;
                         }

@@ -86,7 +86,7 @@ namespace Tests
             Patient.Reading(ui, Day.AddDays(5).AddHours(7), "99", "mg/dL");     // after the range
         }
 
-        static void View(Ui ui, int type, int segment, DateTime from, DateTime to)
+        internal static void View(Ui ui, int type, int segment, DateTime from, DateTime to)
         {
             ui.Get<DateTimePicker>("dt_Day_Form").Value = from;
             ui.Get<DateTimePicker>("dt_Day_To").Value = to;
@@ -161,6 +161,10 @@ namespace Tests
                 Assert.Equal(width / 2, x.ScaleView.ViewMaximum - x.ScaleView.ViewMinimum, 6);
                 ui.Call("Chart1MouseWheel", chart, new MouseEventArgs(MouseButtons.None, 0, chart.Width / 2, 100, -120));
                 Assert.Equal(width, x.ScaleView.ViewMaximum - x.ScaleView.ViewMinimum, 6);
+
+                // A pie after the trend shows its unit title again.
+                View(ui, 0, 0, Day, Day.AddDays(3));
+                Assert.True(chart.Titles[0].Visible);
             });
         }
 

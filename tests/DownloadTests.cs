@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using Diabetes_Management_APP;
 using Diabetes_Management_APP.myClassFun;
 using Xunit;
@@ -76,7 +77,7 @@ namespace Tests
         {
             Ui.Run(ui =>
             {
-                Patient.Add(ui, "Lea", "mg/dL");
+                Patient.Add(ui, "Lea", "mmol/L");
                 byte[] dump = new byte[752];
                 dump[11] = 4;     // records
                 dump[20] = 118;   // first slot; slots 118, 119, then 0 and 1
@@ -90,6 +91,11 @@ namespace Tests
                 Decode(ui, "DisplayMyStringArray19200", dump, false, true);
                 Assert.Equal(new[] { "2024/03/05 08:30 601 mg/dL", "2024/03/05 21:00 600 mg/dL",
                     "2024/03/06 11:45 20 mg/dL", "2024/03/06 12:05 0 mg/dL" }, Rows());
+                // Without choosing the user again, the chart converts them into the profile's mmol/L.
+                Patient.SetRanges(ui);
+                ui.Click("myChartButton");
+                ChartTests.View(ui, 0, 0, new DateTime(2024, 3, 5), new DateTime(2024, 3, 7));
+                Assert.Equal(new[] { "mmol/L", "1.1" }, new[] { ui.Get<Chart>("chart1").Titles[0].Text, ui.Get<Label>("lb_Chart_Max_text").Text });
             });
         }
 
