@@ -159,13 +159,13 @@ namespace Diabetes_Management_APP
                 {
                     sqliteIndfo.Clear();
                     sqliteIndfo["MY_PROFILE_INDEX"] = mySelectProfileIndex;
-                    sqliteIndfo["Name"] = "FirstName";
-                    sqliteIndfo["Phone"] = "HomePhone";
-                    sqliteIndfo["Mobile"] = "Mobile";
-                    sqliteIndfo["Fax"] = "Mobile";
-                    sqliteIndfo["Email"] = "Email";
-                    sqliteIndfo["Hospital"] = "Address";
-                    sqliteIndfo["Address"] = "Address";
+                    sqliteIndfo["Name"] = ds.Rows[0]["FirstName"].ToString();
+                    sqliteIndfo["Phone"] = ds.Rows[0]["HomePhone"].ToString();
+                    sqliteIndfo["Mobile"] = ds.Rows[0]["Mobile"].ToString();
+                    sqliteIndfo["Fax"] = ds.Rows[0]["Mobile"].ToString();
+                    sqliteIndfo["Email"] = ds.Rows[0]["Email"].ToString();
+                    sqliteIndfo["Hospital"] = ds.Rows[0]["Address"].ToString();
+                    sqliteIndfo["Address"] = ds.Rows[0]["Address"].ToString();
 
                     sqliteIndfo["BeforEachMeal"] = tx_BeforEachMeal.Text;
                     sqliteIndfo["BeforEachMealTo"] = tx_BeforEachMealTo.Text;

@@ -708,7 +708,10 @@ namespace Diabetes_Management_APP
            bool isOK = true;
 
 
-           // Any empty range field fails the check before any number is parsed.
+           // Any empty range field fails the check before any number is parsed; text that is not a
+           // number, such as ".", fails it too.
+           try
+           {
            if (tx_BeforEachMeal.Text.Length == 0 ||
                 tx_BeforEachMealTo.Text.Length == 0 ||
                 tx_AfterEachMeal.Text.Length == 0 ||
@@ -724,7 +727,8 @@ namespace Diabetes_Management_APP
             {
                 isOK = false;
             }
-          
+           }
+           catch (FormatException) { isOK = false; }
 
 
 

@@ -405,6 +405,8 @@ namespace Diabetes_Management_APP
             PaperSize psize = new PaperSize("A4", 827, 1169);
             psize.RawKind = (int)PaperKind.A4;
             printDocument.DefaultPageSettings.PaperSize = psize;
+            printDocument.BeginPrint -= new PrintEventHandler(printDocument_BeginPrint);
+            printDocument.PrintPage -= new PrintPageEventHandler(printDocument_PrintPage);
             printDocument.BeginPrint += new PrintEventHandler(printDocument_BeginPrint);
             printDocument.PrintPage += new PrintPageEventHandler(printDocument_PrintPage);
 

@@ -69,7 +69,7 @@ namespace Diabetes_Management_APP
 		    /// Records span bytes 24 to 743: 720 bytes, or 120 records of 6 bytes.
 		    /// </summary>
 		    MEM_BEGIN		= 0x18,  //24
-		    MEM_END			= 0x2EF, //743
+		    MEM_END			= 0x2E7, //743
 		    OKP_MEM_LEN		= 0x6,   //6
 		    OKP_TOTALSIZE	= 0x2F0  //752
         }

@@ -353,7 +353,8 @@ namespace Diabetes_Management_APP
             bool isData = false;
             // The whole buffer becomes hex text for the tokenizer of whichever port is open, and
             // the 1200-baud port is checked first. There is no per-record catch here. Any
-            // exception ends the remaining tokens silently, and rows written before it stay.
+            // exception ends the remaining tokens with an error message, and rows written before it
+            // stay.
             string receivedValue = myRS232.ByteArrayToHexString(buffer);
             string NowProcessString = Success;
             string Failure_String = Failure;
@@ -479,8 +480,10 @@ namespace Diabetes_Management_APP
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception UnknownException)
             {
+                MessageBox.Show("error:\n" + UnknownException.ToString());
+                isShowMeterFlag = false;
             }
             #endregion
             pictureBox1.Visible = isShowMeterFlag;
@@ -495,7 +498,7 @@ namespace Diabetes_Management_APP
 
                 MessageBox.Show
                 (
-                    "" + noDataString, string.Empty, MessageBoxButtons.OK
+                    Download_Status + receivedValue, string.Empty, MessageBoxButtons.OK
                 );
             }
         }

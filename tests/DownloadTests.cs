@@ -112,6 +112,9 @@ namespace Tests
                 List<string> rows = Rows();
                 Assert.Equal(12, rows.Count);
                 Assert.Equal("2024/03/12 14:05 268 mg/dL", rows[11]);
+                // A meter with no readings sends the header alone, which ends the transfer too.
+                Decode(ui, "DisplayMyStringArray9600_GALROVIK", new byte[] { 0xAE, 0xC4, 0, 0, 0, 0 }, false, false);
+                Assert.True(myRS232.checkGALROVIKByteIsEndFlag(Static("saveRS232_Data").ToString()));
             });
         }
 

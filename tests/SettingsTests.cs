@@ -32,6 +32,7 @@ namespace Tests
                 ui.Click("bt_UserSetSave");
                 Assert.Equal("1", ProfileSteps.One("select count(*) from USER_SET"));
                 Assert.Equal("90.5|180|250|22:00|11:00|22:00", ProfileSteps.One(Saved));
+                Assert.Equal("Ann|ann@example.com", ProfileSteps.One("select Name||'|'||Email from USER_SET"));
 
                 ProfileSteps.Choose(ui, 0);
                 ProfileSteps.Fill(ui, "Bob", "Ray", "bob@example.com");
@@ -85,6 +86,8 @@ namespace Tests
                 ui.Get<ComboBox>("cb_EveningTo").SelectedIndex = 44;
                 ui.Get<TextBox>("tx_AfterEachMealTo").Text = "";
                 ui.Click("bt_UserSetSave");
+                ui.Get<TextBox>("tx_AfterEachMealTo").Text = ".";
+                ui.Click("bt_UserSetSave");
                 ui.Get<TextBox>("tx_AfterEachMealTo").Text = "90";
                 ui.Click("bt_UserSetSave");
                 ui.Get<TextBox>("tx_AfterEachMealTo").Text = "180";
@@ -92,7 +95,7 @@ namespace Tests
                 ui.Click("bt_UserSetSave");
 
                 string time = ProfileSteps.Text(ui, "Time_Set"), meal = ProfileSteps.Text(ui, "Each_Meal");
-                Assert.Equal(new[] { ProfileSteps.Text(ui, "mailError"), time, time, meal, meal, meal }, ui.Messages);
+                Assert.Equal(new[] { ProfileSteps.Text(ui, "mailError"), time, time, meal, meal, meal, meal }, ui.Messages);
                 Assert.Equal("0", ProfileSteps.One("select count(*) from USER_SET"));
                 Assert.True(ui.Get<GroupBox>("MY_ID_SETTING").Visible);
             });

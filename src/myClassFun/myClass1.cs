@@ -120,6 +120,7 @@ namespace Diabetes_Management_APP.myClassFun
             graphic.Clear(System.Drawing.Color.Transparent);
             //在指定位置並且按指定大小繪製指定的 Image 的指定部分。
             graphic.DrawImage(originImage, new System.Drawing.Rectangle(0, 0, width, height), new System.Drawing.Rectangle(0, 0, oriwidth, oriheight), System.Drawing.GraphicsUnit.Pixel);
+            graphic.Dispose();
             return bitmap;
         }
 
@@ -283,7 +284,7 @@ namespace Diabetes_Management_APP.myClassFun
             myDbSetting.DB_NAME = "DMA.db";
             myDbSetting.TABLE_PROFILE_SET = "PROFILE_SET";
             myDbSetting.TABLE_USER_SET = "USER_SET";
-            myDbSetting.TABLE_OPERATOR_SET = "SENSER_DATA_SET";
+            myDbSetting.TABLE_OPERATOR_SET = "OPERATOR_SET";
             myDbSetting.TABLE_SENSER_DATA_SET = "SENSER_DATA_SET";
             myDbSetting.TABLE_DAILY_REPORT_DATA = "DAILY_REPORT_DATA";
             myDbSetting.TABLE_LANGUAGE_SET = "LANGUAGE_SET";
@@ -601,10 +602,9 @@ namespace Diabetes_Management_APP.myClassFun
                     break;
                 case 16:
                 case 17:
-                    // DateTime.Parse("17:30") carries the current date, and the whole DateTime is
-                    // compared. On the current date, 16:00–17:29 maps to 11, and 17:30–18:59 maps
-                    // to 12.
-                    if (DT.Subtract(DateTime.Parse("17:30")).Ticks < 0)
+                    // Only the time of day is compared: 16:00–17:29 maps to 11, and 17:30–18:59
+                    // maps to 12.
+                    if (DT.TimeOfDay.Subtract(DateTime.Parse("17:30").TimeOfDay).Ticks < 0)
                         Result = 11;
                     else
                         Result = 12;

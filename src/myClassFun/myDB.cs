@@ -591,7 +591,7 @@ namespace Diabetes_Management_APP.myClassFun
                     strSql.Append("DELETE FROM " + tableName);
                     strSql.Append(" WHERE ");
 
-                    strSql.Append("PAGES = " + 999);
+                    strSql.Append(connString);
 
                     cmd.CommandText = strSql.ToString();
                     cmd.Prepare();
@@ -650,7 +650,7 @@ namespace Diabetes_Management_APP.myClassFun
                 conn.Open();
                 using (SQLiteCommand cmd = new SQLiteCommand(conn))
                 {
-                    cmd.CommandText = "DELETE FROM " + tableName + " WHERE ITEMS_INDEX = @I";
+                    cmd.CommandText = "DELETE FROM " + tableName + " WHERE MY_PROFILE_INDEX = @I";
                     cmd.Prepare();
                     cmd.Parameters.Add(new SQLiteParameter("@I", index));
                     try

@@ -161,7 +161,7 @@ namespace Diabetes_Management_APP.myClassFun
             {
                 string[] stringMessage = data.ToString().Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
 
-                if (stringMessage.Length == 6)
+                if (stringMessage.Length == 8)
                 {
                     if (Convert.ToUInt16(stringMessage[0]) == 174 && Convert.ToUInt16(stringMessage[7]) == 115) result = true;
                 }
