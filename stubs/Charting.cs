@@ -1,5 +1,5 @@
 // Stand-in for System.Windows.Forms.DataVisualization.Charting, whose Mono copy throws
-// NotImplementedException once a Series or ChartArea is added. Written from Form1.3/1.4/1.5 and the
+// NotImplementedException once a Series or ChartArea is added. Written from Form1's chart code and the
 // designer: one chart area drawn with plain GDI+ (pie with percentages and legend, points, lines,
 // axis labels, strip line bands, title), X zoom through ScaleView.
 using System;
