@@ -25,15 +25,10 @@ namespace Diabetes_Management_APP
         {
             string ReplaceString1 = "";
             string ReplaceString2 = "";
-            string ReplaceString3 = "";
             string testString = "";
             bool syncSuccess = false;
-            string Failure_Unit = "";
-            int GALROVIK36_GALROVIK36_dataLen = 0;
-            string NowProcessString = Success;
-            string Failure_String = Failure;
-            string msgHeader = Download_Status;
-            string is_change_string = is_change;
+            string statusText = "";
+            int recordCount = 0;
             // 將文字分段做處理,每組做何合併,最後寫入資料庫.
             int dataLen = saveRS232_Data.Length > 11 ? 11 : saveRS232_Data.Length;
             string[] testStrings;
@@ -42,11 +37,11 @@ namespace Diabetes_Management_APP
                 if (stringValue.Length > 6)
                 {
                     //首先算出資料量.
-                    GALROVIK36_GALROVIK36_dataLen = System.Convert.ToInt32(stringValue[3] + stringValue[4], 10);
+                    recordCount = System.Convert.ToInt32(stringValue[3] + stringValue[4], 10);
                     // string 陣列型態, 11組資料為一組
                     List<string> showString2 = new List<string>();
                     string showString = "";
-                    for (int i = 0; i < GALROVIK36_GALROVIK36_dataLen; i++)
+                    for (int i = 0; i < recordCount; i++)
                     {
                         testStrings = new string[dataLen];
                         // Record i starts at entry 6 + dataLen*i; with dataLen 11, record 2 starts
@@ -78,13 +73,11 @@ namespace Diabetes_Management_APP
                             showString += System.Convert.ToInt32(testStrings[j], 10).ToString() + " ";
                         }
                     }
-                    int ii = 1;
                     foreach (string c in showString2)
                     {
                         testStrings = c.Trim().Split(' ');
                         ReplaceString1 = "";
                         ReplaceString2 = "";
-                        ReplaceString3 = "";
                         // The last field is the reading and is left out. The first three fields
                         // become "y/m/d/" and the next two "h:m:", and the trailing separator is
                         // cut before parsing. There is no AM/PM field in this path, so the hour is
@@ -114,12 +107,11 @@ namespace Diabetes_Management_APP
                             String NEW_TIME = checkT.ToString("HH:mm");
                             if (true)
                             {
-                                testString = testStrings[testStrings.Length - 1].ToString();
+                                testString = testStrings[testStrings.Length - 1];
                                 DateTime DATE_TIME = System.Convert.ToDateTime(NEW_DATE + " " + NEW_TIME);
                                 this.UpdateSensorData(ProfileIndex, NEW_DATE, NEW_TIME, DATE_TIME, testString,
                                                             myDbSetting.TABLE_SENSER_DATA_SET, "mg/dL");
                                 syncSuccess = true;
-                                ii++;
                             }
                         }
                         catch (Exception UnknownException)
@@ -142,7 +134,7 @@ namespace Diabetes_Management_APP
                             new loadValueFromDB(getSelectValue_byMY_PROFILE_INDEX),
                             new Object[] { myDbSetting.TABLE_SENSER_DATA_SET, ProfileIndex });
 
-                        Failure_Unit = syncSuccess ? NowProcessString : Failure_String;
+                        statusText = syncSuccess ? Success : Failure;
                         timer1.Stop();
                         pictureBox2.Image = gifImage.GetFrame(1);
                         pb_connectMeter.Visible = false;
@@ -151,7 +143,7 @@ namespace Diabetes_Management_APP
 
                         MessageBox.Show
                         (
-                            msgHeader + Failure_Unit, string.Empty, MessageBoxButtons.OK
+                            Download_Status + statusText, string.Empty, MessageBoxButtons.OK
                         );
                     }
                     isShowMeterFlag = false;
@@ -176,13 +168,9 @@ namespace Diabetes_Management_APP
             string ReplaceString3 = "";
             string testString = "";
             bool syncSuccess = false;
-            string Failure_Unit = "";
+            string statusText = "";
             List<string> testString3 = new List<string>();
 
-            string NowProcessString = Success;
-            string Failure_String = Failure;
-            string msgHeader = Download_Status;
-            string is_change_string = is_change;
 
             //完整作法偉從第一筆開始到筆數的位置,資料包.
             UInt16 n_ChecksData_len = 0;
@@ -194,20 +182,20 @@ namespace Diabetes_Management_APP
 
             try
             {
-                if (stringValue.Length == 752)
+                if (stringValue.Length == (int)OKP_DESC.OKP_TOTALSIZE)
                 {
                     readStatus = 1;
-                    n_ChecksData_len = (UInt16)(saveRS232_byte[11]);
-                    n_PresentData_len = (UInt16)(saveRS232_byte[20]);
-                    getNowPosition = (int)n_PresentData_len;
+                    n_ChecksData_len = saveRS232_byte[(int)OKP_DESC.CN_OFFSET];
+                    n_PresentData_len = saveRS232_byte[(int)OKP_DESC.OG_OFFSET];
+                    getNowPosition = n_PresentData_len;
                 }
-                else if (stringValue.Length == 3032)
+                else if (stringValue.Length == (int)OK9Pplus_DESC.OK9P_TOTALSIZE)
                 {
                     readStatus = 2;
                     // Little-endian: bytes 0x2C and 0x01 give 44 + 1*256 = 300 readings.
-                    n_ChecksData_len = (UInt16)(saveRS232_byte[11] + saveRS232_byte[12] * 256);
-                    n_PresentData_len = (UInt16)(saveRS232_byte[20] + saveRS232_byte[21] * 256);
-                    getNowPosition = (int)n_PresentData_len;
+                    n_ChecksData_len = (UInt16)(saveRS232_byte[(int)OK9Pplus_DESC.CN_OFFSET] + saveRS232_byte[(int)OK9Pplus_DESC.CN_OFFSET + 1] * 256);
+                    n_PresentData_len = (UInt16)(saveRS232_byte[(int)OK9Pplus_DESC.OG_OFFSET] + saveRS232_byte[(int)OK9Pplus_DESC.OG_OFFSET + 1] * 256);
+                    getNowPosition = n_PresentData_len;
                 }
                 while (readState <= n_ChecksData_len)
                 {
@@ -218,18 +206,18 @@ namespace Diabetes_Management_APP
                         // Slot n starts at 24 + 6*n, and one wrap returns to offset 24. With 120
                         // slots, slot 120 gives 744, which becomes 24, and slot 121 gives 750,
                         // which becomes 30. Only one wrap is applied.
-                        now_yearsPosition = 24 + 6 * (getNowPosition++);
-                        if (now_yearsPosition > 743)
+                        now_yearsPosition = (int)OKP_DESC.MEM_BEGIN + (int)OKP_DESC.OKP_MEM_LEN * (getNowPosition++);
+                        if (now_yearsPosition > (int)OKP_DESC.MEM_END)
                         {
-                            now_yearsPosition = now_yearsPosition - 744 + 24;
+                            now_yearsPosition = now_yearsPosition - 744 + (int)OKP_DESC.MEM_BEGIN;
                         }
                     }
                     else if (readStatus == 2)
                     {
-                        now_yearsPosition = 24 + 6 * (getNowPosition++);
-                        if (now_yearsPosition > 3023)
+                        now_yearsPosition = (int)OK9Pplus_DESC.MEM_BEGIN + (int)OK9Pplus_DESC.OK9P_MEM_LEN * (getNowPosition++);
+                        if (now_yearsPosition > (int)OK9Pplus_DESC.MEM_END)
                         {
-                            now_yearsPosition = now_yearsPosition - 3024 + 24;
+                            now_yearsPosition = now_yearsPosition - 3024 + (int)OK9Pplus_DESC.MEM_BEGIN;
                         }
                     }
                     #endregion
@@ -241,7 +229,7 @@ namespace Diabetes_Management_APP
                     // 3, low nibble 4, byte 2 = 8, minute 30, reading 300, stored as 2012/03/08
                     // 16:30.
                     UInt16 year = (UInt16)(saveRS232_byte[now_yearsPosition + 0] & 127);
-                    UInt16 speciLat = (UInt16)((saveRS232_byte[now_yearsPosition + 0] & 128) >> 7);
+                    UInt16 pmFlag = (UInt16)((saveRS232_byte[now_yearsPosition + 0] & 128) >> 7);
                     UInt16 month = (UInt16)((saveRS232_byte[now_yearsPosition + 1] & 240) >> 4);
                     UInt16 day = (UInt16)(saveRS232_byte[now_yearsPosition + 1] & 15);
                     Byte hour = saveRS232_byte[now_yearsPosition + 2];
@@ -250,8 +238,8 @@ namespace Diabetes_Management_APP
                                                 (saveRS232_byte[now_yearsPosition + 4] << 8) +
                                                 saveRS232_byte[now_yearsPosition + 5]
                                            );
-                    if (value < 20) value = 0;    // below LO 20 is stored as 0
-                    if (value > 600) value = 601; // HI readings are stored as 601
+                    if (value < (int)GLUCOSE_VAL.LO) value = 0;    // below LO 20 is stored as 0
+                    if (value > (int)GLUCOSE_VAL.HI) value = 601; // HI readings are stored as 601
                    
                     // Fields go in as year, month, byte 2, low nibble of byte 1, minute, AM/PM,
                     // reading. The parser below takes the first three as the date and the next two
@@ -262,13 +250,12 @@ namespace Diabetes_Management_APP
                     testString = testString + Convert.ToString(hour) + " ";
                     testString = testString + Convert.ToString(day) + " ";
                     testString = testString + Convert.ToString(minute) + " ";
-                    if (speciLat == 0) testString += "AM ";
+                    if (pmFlag == 0) testString += "AM ";
                     else testString += "PM ";
                     testString = testString + Convert.ToString(value);
                     testString3.Add(testString);
                     readState++;
                 }
-                int iCnnt = 1;
                 foreach (string ss in testString3)
                 {
                     string[] s_C = ss.Trim().Split(' ');
@@ -303,12 +290,11 @@ namespace Diabetes_Management_APP
                         String NEW_TIME = checkT.ToString("HH:mm");
                         if (true)
                         {
-                            testString = s_C[s_C.Length - 1].ToString();
+                            testString = s_C[s_C.Length - 1];
                             DateTime DATE_TIME = System.Convert.ToDateTime(NEW_DATE + " " + NEW_TIME);
                             this.UpdateSensorData(ProfileIndex, NEW_DATE, NEW_TIME, DATE_TIME, testString,
                                                         myDbSetting.TABLE_SENSER_DATA_SET, "mg/dL");
                             syncSuccess = true;
-                            iCnnt++;
                         }
                     }
                     catch (Exception UnknownException)
@@ -326,7 +312,7 @@ namespace Diabetes_Management_APP
                         new loadValueFromDB(getSelectValue_byMY_PROFILE_INDEX),
                         new Object[] { myDbSetting.TABLE_SENSER_DATA_SET, ProfileIndex });
 
-                    Failure_Unit = syncSuccess ? NowProcessString : Failure_String;
+                    statusText = syncSuccess ? Success : Failure;
                     timer1.Stop();
                     pictureBox2.Image = gifImage.GetFrame(1);
                     pb_connectMeter.Visible = false;
@@ -335,7 +321,7 @@ namespace Diabetes_Management_APP
 
                     MessageBox.Show
                     (
-                        msgHeader + Failure_Unit, string.Empty, MessageBoxButtons.OK
+                        Download_Status + statusText, string.Empty, MessageBoxButtons.OK
                     );
                 }
                 isShowMeterFlag = false;
@@ -356,8 +342,6 @@ namespace Diabetes_Management_APP
             // exception ends the remaining tokens with an error message, and rows written before it
             // stay.
             string receivedValue = myRS232.ByteArrayToHexString(buffer);
-            string NowProcessString = Success;
-            string Failure_String = Failure;
 
             #region Get Parse Data about (1200/9600/And Galrovik?)
             try
@@ -366,15 +350,13 @@ namespace Diabetes_Management_APP
                 string ReplaceString2 = "";
                 string ReplaceString3 = "";
                 string ReplaceString5 = "";
-                string BloodGlucose = "";
 
                 if (myRS232.comport1200.IsOpen)
                 {
                     tokenizer = myRS232.stringToValueBaud1200(receivedValue.Trim());
                     foreach (string a in tokenizer)
                     {
-                        String test = a;
-                        string[] Test = test.Trim().Split(' ');
+                        string[] Test = a.Trim().Split(' ');
                         ReplaceString1 = "";
                         ReplaceString2 = "";
                         ReplaceString3 = "";
@@ -407,12 +389,11 @@ namespace Diabetes_Management_APP
                         String NEW_DATE = checkT.ToString("yyyy/MM/dd");
                         String NEW_TIME = checkT.ToString("HH:mm");
 
-                        ReplaceString5 = Test[Test.Length - 1].ToString();
+                        ReplaceString5 = Test[Test.Length - 1];
                         DateTime DATE_TIME = System.Convert.ToDateTime(NEW_DATE + " " + NEW_TIME);
 
-                        BloodGlucose = "mg/dL";
                         this.UpdateSensorData(ProfileIndex, NEW_DATE, NEW_TIME, DATE_TIME, ReplaceString5,
-                                                    myDbSetting.TABLE_SENSER_DATA_SET, BloodGlucose);
+                                                    myDbSetting.TABLE_SENSER_DATA_SET, "mg/dL");
                         isData = true;
                     }
                     if (isData)
@@ -431,8 +412,7 @@ namespace Diabetes_Management_APP
                     tokenizer = myRS232.stringToValueBaud9600(receivedValue.Trim());
                     foreach (string a in tokenizer)
                     {
-                        String test = a;
-                        string[] Test = test.Trim().Split(',');
+                        string[] Test = a.Trim().Split(',');
                         ReplaceString1 = "";
                         ReplaceString2 = "";
 
@@ -489,7 +469,7 @@ namespace Diabetes_Management_APP
             pictureBox1.Visible = isShowMeterFlag;
             if (!isShowMeterFlag)
             {
-                receivedValue = isData ? NowProcessString : Failure_String;
+                receivedValue = isData ? Success : Failure;
                 timer1.Stop();
                 pictureBox2.Image = gifImage.GetFrame(1);
                 pl_connectMeter.Visible = false;
@@ -541,13 +521,6 @@ namespace Diabetes_Management_APP
 
         private void button2_Click(object sender, EventArgs e)
         {
-            String contexString = this.contexString;
-            String titleString = this.titleString;
-            String messageOKString = this.messageOKString;
-            String messageFailString = this.messageFailString;
-            String messageEmail = this.messageEmail;
-            String checkItem = this.checkItem;
-            String checkID = this.checkID;
 
             DialogResult get_checkResult = System.Windows.Forms.MessageBox.Show(
                 contexString, titleString,
@@ -659,10 +632,6 @@ namespace Diabetes_Management_APP
 
         private void button3_Click(object sender, EventArgs e)
         {
-            String contexString = this.contexString;
-            String titleString = this.titleString;
-            String messageOKString = this.messageDeleteOKString;
-            String messageFailString = this.messageDeleteFailString;
 
             DialogResult get_checkResult = System.Windows.Forms.MessageBox.Show(
                 contexString, titleString,
@@ -686,7 +655,7 @@ namespace Diabetes_Management_APP
                     }
                     // ProfileIndex is zeroed before the refresh calls below, which receive it.
                     ProfileIndex = 0;
-                    MessageBox.Show(messageOKString);
+                    MessageBox.Show(messageDeleteOKString);
                     getFirstName_byMY_PROFILE_INDEX(myDbSetting.TABLE_PROFILE_SET, isLanguageEN);
                     this.cbEvenCase(0, null, ref ProfileIndex, ref BloodGlucose_Unit);
                     myClass1.showButtonInfo(myCalendarButton.Tag.ToString(), calendar1, MY_CHART, MY_PROFILE,
@@ -694,7 +663,7 @@ namespace Diabetes_Management_APP
                 }
                 else
                 {
-                    MessageBox.Show(messageFailString);
+                    MessageBox.Show(messageDeleteFailString);
                 }
             }
             else
@@ -883,12 +852,6 @@ namespace Diabetes_Management_APP
 
         private void button4_Click(object sender, EventArgs e)
         {
-            string contexString = this.contexString;
-            string titleString = this.titleString;
-            string messageOKString = this.messageUpdateOKString;
-            string messageFailString = this.messageEditFailString;
-            string messageEmail = this.messageEmail;
-            string checkItem = this.checkItem;
 
             DialogResult get_checkResult = System.Windows.Forms.MessageBox.Show(
                 contexString, titleString,
@@ -927,12 +890,12 @@ namespace Diabetes_Management_APP
                                 cbCanUse = true;
                                 doChange();
                             }
-                            MessageBox.Show(messageOKString);
+                            MessageBox.Show(messageUpdateOKString);
                         }
                     }
                     else
                     {
-                        MessageBox.Show(messageFailString);
+                        MessageBox.Show(messageEditFailString);
                     }
                 }
             }

@@ -36,7 +36,7 @@ namespace Diabetes_Management_APP.myClassFun
             s = s.Replace(" ", "");
             byte[] buffer = new byte[s.Length / 2];
             for (int i = 0; i < s.Length; i += 2)
-                buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
             return buffer;
         }
 
@@ -55,8 +55,7 @@ namespace Diabetes_Management_APP.myClassFun
         /// </summary>
         public static String ByteArrayToHexString(byte[] data)
         {
-            string _rev_data_str = Encoding.Default.GetString(data);
-            return _rev_data_str.ToUpper();
+            return Encoding.Default.GetString(data).ToUpper();
         }
 
         /// <summary>
@@ -82,7 +81,7 @@ namespace Diabetes_Management_APP.myClassFun
             bool result = false;
             try
             {
-                string[] stringMessage = data.ToString().Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
+                string[] stringMessage = data.Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
 
                 int stringLength = stringMessage.Length;
                 if (stringLength > 24)
@@ -132,7 +131,7 @@ namespace Diabetes_Management_APP.myClassFun
 
             try
             {
-                string[] stringMessage = data.ToString().Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
+                string[] stringMessage = data.Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
                 stringLength = Convert.ToInt32(stringMessage[1] + stringMessage[0], 10);
                 int recLength = (stringMessage.Length - 2) / 10;
 
@@ -159,7 +158,7 @@ namespace Diabetes_Management_APP.myClassFun
 
             try
             {
-                string[] stringMessage = data.ToString().Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
+                string[] stringMessage = data.Split(spliteFilter, StringSplitOptions.RemoveEmptyEntries);
 
                 if (stringMessage.Length == 8)
                 {

@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
-"""Stand-in for the glucose meters the program downloads from (section 6 of the notes): a serial
-meter on a pseudo-terminal, or the dump file that the USB meter stand-in reads.
+"""Stand-in for the glucose meters the program downloads from: a serial meter on a
+pseudo-terminal, or the dump file that the USB meter stand-in reads.
 
 It plays one meter kind, built from the readings it is given, in the byte layout that Form1's
 decoders and myRS232's end checks read:
@@ -167,7 +167,7 @@ def main():
         if a.kind == "9600_GALROVIK":
             while len(got) < len(GALROVIK_REQUEST):
                 got += os.read(master, 64)
-            if got[:8] != GALROVIK_REQUEST:
+            if got[:len(GALROVIK_REQUEST)] != GALROVIK_REQUEST:
                 print("unexpected request: " + got.hex(), flush=True)
         time.sleep(0.3)
         half = len(data) // 2
