@@ -55,10 +55,9 @@ namespace Diabetes_Management_APP
             double maxYValue = 0;
             foreach (double pp in yValues)
             {
-                double dd = pp;
-                if (dd > maxYValue)
+                if (pp > maxYValue)
                 {
-                    maxYValue = dd;
+                    maxYValue = pp;
                 }
             }
             //-----------------------
@@ -86,7 +85,6 @@ namespace Diabetes_Management_APP
         {
             Chart1.Series[0].ResetIsValueShownAsLabel();
 
-            Title t = new Title();
             Chart1.Titles[0].Text = BloodGlucose_Unit;
             Chart1.Titles[0].Visible = true;
 
@@ -117,7 +115,7 @@ namespace Diabetes_Management_APP
 
         }
 
-        private void changePieValue(DataTable DT, ref List<DateTime> valueX, ref List<double> valueY, string changePieValue)
+        private void changePieValue(DataTable DT, ref List<DateTime> valueX, ref List<double> valueY, string bloodGlucoseUnit)
         {
             double tempVal = 0;
             string sss = string.Empty;
@@ -154,8 +152,8 @@ namespace Diabetes_Management_APP
 
 
 
-            double gapValue = 0;
-            double iDateVal = 0;
+            double highLimit = 0;
+            double lowLimit = 0;
             int ascore_highTimes = 0;
             int ascore_lowTimes = 0;
             int ascore_normalTimes = 0;
@@ -199,30 +197,30 @@ namespace Diabetes_Management_APP
                     {
                         // Reading times are parsed the same way so they compare with the window
                         // bounds on the same basis.
-                        DateTime re_busTime = DateTime.Parse(row["TIME"].ToString() + ":00");
+                        DateTime readingTime = DateTime.Parse(row["TIME"].ToString() + ":00");
 
 
-                        bool B1 = Diabetes_Management_APP.myClassFun.myClass1.checkValueInTimeRange(re_busTime, Breakfast_BeforeTime, Breakfast_BeforeTimeTo, Lunch_BeforeTime, Lunch_BeforeTimeTo, Dinner_BeforeTime, Dinner_BeforeTimeTo);
+                        bool B1 = Diabetes_Management_APP.myClassFun.myClass1.checkValueInTimeRange(readingTime, Breakfast_BeforeTime, Breakfast_BeforeTimeTo, Lunch_BeforeTime, Lunch_BeforeTimeTo, Dinner_BeforeTime, Dinner_BeforeTimeTo);
                         if (B1)
                         {
-                            iDateVal = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString());
+                            lowLimit = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString());
                             // The thresholds are stored in the profile's unit, the unit the reading is
                             // converted into, so both sides of the comparison below are in that unit.
-                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
-                            gapValue = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString());
-                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
+                            lowLimit = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
+                            highLimit = Convert.ToDouble(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString());
+                            highLimit = senserValue2Double(DT_userSetIndex.Rows[0]["BeforEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             CDT = true;
                         }
 
                         // This check runs after the before-meal one, so a time inside both kinds
                         // of window takes the after-meal thresholds.
-                        bool B2 = Diabetes_Management_APP.myClassFun.myClass1.checkValueInTimeRange(re_busTime, Breakfast_AfterTime, Breakfast_AfterTimeTo, Lunch_AfterTime, Lunch_AfterTimeTo, Dinner_AfterTime, Dinner_AfterTimeTo);
+                        bool B2 = Diabetes_Management_APP.myClassFun.myClass1.checkValueInTimeRange(readingTime, Breakfast_AfterTime, Breakfast_AfterTimeTo, Lunch_AfterTime, Lunch_AfterTimeTo, Dinner_AfterTime, Dinner_AfterTimeTo);
                         if (B2)
                         {
-                            iDateVal = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString());
-                            iDateVal = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
-                            gapValue = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString());
-                            gapValue = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
+                            lowLimit = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString());
+                            lowLimit = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMeal"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
+                            highLimit = Convert.ToDouble(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString());
+                            highLimit = senserValue2Double(DT_userSetIndex.Rows[0]["AfterEachMealTo"].ToString(), BloodGlucose_Unit, BloodGlucose_Unit);
                             CDT = true;
                         }
 
@@ -238,12 +236,12 @@ namespace Diabetes_Management_APP
                         // window that also passed the plausibility check.
                         if (!(B1 || B2)) continue;
                         {
-                            // gapValue is the upper bound and iDateVal the lower. A value equal to
+                            // highLimit is the upper bound and lowLimit the lower. A value equal to
                             // either bound counts as normal; with bounds 80 and 130, a reading of
                             // 130 is normal and 131 is high.
-                            if (tempSenserDT > gapValue)
+                            if (tempSenserDT > highLimit)
                                 ascore_highTimes++;
-                            else if (tempSenserDT < iDateVal)
+                            else if (tempSenserDT < lowLimit)
                                 ascore_lowTimes++;
                             else
                                 ascore_normalTimes++;
@@ -320,10 +318,10 @@ namespace Diabetes_Management_APP
             {
                 // The limits are inclusive: 20 and 600 pass, 19.9 gives "Lo" and 600.1 gives "Hi".
                 // returnString is only meaningful when the result is true.
-                if (inputValue < 20 || inputValue > 600)
+                if (inputValue < (int)GLUCOSE_VAL.LO || inputValue > (int)GLUCOSE_VAL.HI)
                 {
                     returnBoolean = false;
-                    if (inputValue < 20)
+                    if (inputValue < (int)GLUCOSE_VAL.LO)
                     {
                         returnString = "Lo";
                     }
@@ -426,11 +424,6 @@ namespace Diabetes_Management_APP
 
         private void bt_DailySave_Click(object sender, EventArgs e)
         {
-            var dayrpt = rb_DailyMessage.Text;
-            var avg = tx_Daily_Avg.Text;
-            var max = tx_Daily_Max.Text;
-            var min = tx_Daily_Min.Text;
-            
             // A profile index of 0 or below means no user is selected, and nothing is read or
             // written.
             if (!(ProfileIndex > 0)) { MessageBox.Show(choiceUserID); return; }

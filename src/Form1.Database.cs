@@ -385,7 +385,6 @@ namespace Diabetes_Management_APP
         private bool getSelectName_byMY_PROFILE_INDEX(string TABLE_NAME,int myUseProfileIndex)
         {
             bool resultInsert = false;
-            string Local_sameID = sameID;
 
             sqliteIndfo.Clear();
             sqliteIndfo["FirstName"] = tx_FirstName.Text;
@@ -398,7 +397,7 @@ namespace Diabetes_Management_APP
 
                 // A profile with the same first and last name already exists: only the message is
                 // shown, nothing is inserted, and false is returned.
-                MessageBox.Show(Local_sameID);
+                MessageBox.Show(sameID);
             }
             else
             {

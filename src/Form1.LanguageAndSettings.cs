@@ -284,10 +284,10 @@ namespace Diabetes_Management_APP
 
             // Unlike the two combos around it, this one is not clamped. A saved -1 is restored as
             // -1, which leaves nothing selected.
-            int tempType2 = cb_Frequent_Day.SelectedIndex;
+            int tempFDay = cb_Frequent_Day.SelectedIndex;
             cb_Frequent_Day.Items.Clear();
             cb_Frequent_Day.Items.AddRange(myDbSetting.MY_Frequent_Day);
-            cb_Frequent_Day.SelectedIndex = tempType2;
+            cb_Frequent_Day.SelectedIndex = tempFDay;
 
             
 
@@ -535,10 +535,10 @@ namespace Diabetes_Management_APP
             cb_Frequent_Doing.Items.AddRange(myDbSetting.MY_Frequent_Doing);
             cb_Frequent_Doing.SelectedIndex = tempFD;
 
-            int tempType2 = cb_Frequent_Day.SelectedIndex;
+            int tempFDay = cb_Frequent_Day.SelectedIndex;
             cb_Frequent_Day.Items.Clear();
             cb_Frequent_Day.Items.AddRange(myDbSetting.MY_Frequent_Day);
-            cb_Frequent_Day.SelectedIndex = tempType2;
+            cb_Frequent_Day.SelectedIndex = tempFDay;
 
             int temp2 = cb_Type.SelectedIndex;
             temp2 = temp2 > -1 ? temp2 : 0;
@@ -578,7 +578,6 @@ namespace Diabetes_Management_APP
             if (isLanguageEN)
             {
                    
-                int temp = this.comboBox1.SelectedIndex;
                 isLanguageEN = false;
                 applyLanguage(isLanguageEN);
 
@@ -649,11 +648,6 @@ namespace Diabetes_Management_APP
         private void bt_UserSetSave_Click(object sender, EventArgs e)
         {
             bool isOK = false;
-            string tempMailError = mailError;
-            string tempEachError = Each_Meal;
-            string tempTimeError = Time_Set;
-            string tempChoice = ChoiceIDfirst;
-            string tempUpdateOK = UpdateOK;
 
             // -1 means no user is chosen. The checks run in order: email, time slots, ranges, then
             // the save. Each failure shows its own message and stops there.
@@ -662,7 +656,7 @@ namespace Diabetes_Management_APP
                 isOK = myClassFun.myClass1.checkInputString(tx_Email.Text, 0);
                 if (!isOK)
                 {
-                    MessageBox.Show(tempMailError);
+                    MessageBox.Show(mailError);
                 }
                 else
                 {
@@ -678,17 +672,17 @@ namespace Diabetes_Management_APP
                             isOK = getMySetting_byMY_PROFILE_INDEX(myDbSetting.TABLE_USER_SET, ProfileIndex);
                             if (isOK)
                             {
-                                MessageBox.Show(tempUpdateOK);
+                                MessageBox.Show(UpdateOK);
                                 myClassFun.myClass1.showButtonInfo(myCalendarButton.Tag.ToString(), calendar1, MY_CHART, MY_PROFILE, MY_ID_SETTING, lb_Print_SB, pl_connectMeter, MY_pl_print, comboBox1, myButtonCheck1); 
                             }
                                 
                         }
                         else
-                            MessageBox.Show(tempEachError);
+                            MessageBox.Show(Each_Meal);
                     }
                     else
                     {
-                        MessageBox.Show(tempTimeError);
+                        MessageBox.Show(Time_Set);
                     }
 
 
@@ -698,7 +692,7 @@ namespace Diabetes_Management_APP
 
             }
             else            
-                MessageBox.Show(tempChoice);
+                MessageBox.Show(ChoiceIDfirst);
             
         }
 
@@ -740,8 +734,6 @@ namespace Diabetes_Management_APP
         //設定個人的各時間範圍
         private bool checkTimeIndex()
         {
-            int temp = this.cb_BreakfastBefore.SelectedIndex;
-            int temp2 = cb_BreakfastBeforeTo.SelectedIndex;
             bool isOK = true;
 
             int[] tempFrom = new int[]{
@@ -893,16 +885,16 @@ namespace Diabetes_Management_APP
 
                 sqliteIndfo.Clear();
                 sqliteIndfo["MY_PROFILE_INDEX"] = ProfileIndex.ToString();
-                sqliteIndfo["Day_Form"] = tmpDate.ToString();
-                sqliteIndfo["Day_Form_To"] = tmpTo.ToString();
+                sqliteIndfo["Day_Form"] = tmpDate;
+                sqliteIndfo["Day_Form_To"] = tmpTo;
 
                 // When checksUserSetIndex returns false, the time-of-day filter is left out and
                 // every reading in the date range is queried. Otherwise TIME must fall between the
                 // slot's start and end, including both ends.
                 if (isOk)
                 {
-                    sqliteIndfo["TimeSegments_Start"] = timeStart.ToString();
-                    sqliteIndfo["TimeSegments_End"] = timeEnd.ToString();
+                    sqliteIndfo["TimeSegments_Start"] = timeStart;
+                    sqliteIndfo["TimeSegments_End"] = timeEnd;
                     // Rows come back ordered by DATE_TIME, so the scatter and trend lines are
                     // drawn in time order.
                     sql = "select TIME,VALUE,DATE_TIME,BloodGlucose_Unit from " + myDbSetting.TABLE_SENSER_DATA_SET +
@@ -1052,10 +1044,10 @@ namespace Diabetes_Management_APP
            
             // Writes the profile fields and, for the pie, the counts and statistics into the
             // labels. Every key read here must already be in tempDic.
-            lb_Chart_Name_text.Text = tempDic["Name"].ToString();
-            lb_Chart_Birthday_text.Text = tempDic["Birthday"].ToString();
-            lb_Chart_Phone_text.Text = tempDic["Phone"].ToString();
-            lb_Chart_Email_text.Text = tempDic["Email"].ToString();
+            lb_Chart_Name_text.Text = tempDic["Name"];
+            lb_Chart_Birthday_text.Text = tempDic["Birthday"];
+            lb_Chart_Phone_text.Text = tempDic["Phone"];
+            lb_Chart_Email_text.Text = tempDic["Email"];
 
             pl_Chart_showInfo_1.Visible = true;
            
@@ -1064,16 +1056,16 @@ namespace Diabetes_Management_APP
             if (selectIndex == 0)
             {
                 pl_Chart_showInfo_2.Visible = true;
-                lb_Chart_High_text.Text = tempDic["HightLots"].ToString();
-                lb_Chart_Low_text.Text = tempDic["LowLots"].ToString();
-                lb_Chart_Quakified_text.Text = tempDic["QualifiedLots"].ToString();
-                lb_Chart_Total_text.Text = tempDic["TotalLots"].ToString();
+                lb_Chart_High_text.Text = tempDic["HightLots"];
+                lb_Chart_Low_text.Text = tempDic["LowLots"];
+                lb_Chart_Quakified_text.Text = tempDic["QualifiedLots"];
+                lb_Chart_Total_text.Text = tempDic["TotalLots"];
 
-                lb_Chart_Average_text.Text = tempDic["Average"].ToString();
-                lb_Chart_Max_text.Text = tempDic["Maximum"].ToString();
-                lb_Chart_Min_text.Text = tempDic["Minimum"].ToString();
-                lb_Chart_Standard_text.Text = tempDic["SD"].ToString();
-                lb_Chart_Days_text.Text = tempDic["Days"].ToString();
+                lb_Chart_Average_text.Text = tempDic["Average"];
+                lb_Chart_Max_text.Text = tempDic["Maximum"];
+                lb_Chart_Min_text.Text = tempDic["Minimum"];
+                lb_Chart_Standard_text.Text = tempDic["SD"];
+                lb_Chart_Days_text.Text = tempDic["Days"];
 
             }
             else

@@ -167,15 +167,15 @@ namespace Diabetes_Management_APP
             // profile and range before either query runs.
             sqliteIndfo.Clear();
             sqliteIndfo["MY_PROFILE_INDEX"] = ProfileIndex.ToString();
-            sqliteIndfo["Day_Form"] = Day_Form.ToString();
-            sqliteIndfo["Day_Form_To"] = Day_Form_To.ToString();
+            sqliteIndfo["Day_Form"] = Day_Form;
+            sqliteIndfo["Day_Form_To"] = Day_Form_To;
 
             // When the chosen time segment is found, readings are also limited to its start and
             // end times; otherwise the whole day counts.
             if (isSelect)
             {
-                sqliteIndfo["TimeSegments_Start"] = TimeSegments_Start.ToString();
-                sqliteIndfo["TimeSegments_End"] = TimeSegments_End.ToString();
+                sqliteIndfo["TimeSegments_Start"] = TimeSegments_Start;
+                sqliteIndfo["TimeSegments_End"] = TimeSegments_End;
 
                 strSQLCommand = "select DATE_TIME,BloodGlucose_Unit,VALUE from " + myDbSetting.TABLE_SENSER_DATA_SET
                         + " where "
@@ -206,7 +206,7 @@ namespace Diabetes_Management_APP
 
         private DataTable transformDT(DataTable dtDataTable, bool isLanguageEN)
         {
-            string time = string.Empty;
+            string valueText = string.Empty;
 
             DataTable result = new DataTable();
 
@@ -226,14 +226,14 @@ namespace Diabetes_Management_APP
                 //一筆資料一筆資料讀取內容
                 foreach (DataRow mRow in dtDataTable.Rows)
                 {
-                    // time holds the reading value here; it is passed with the profile's unit and
+                    // The reading value is passed with the profile's unit and
                     // the row's own unit, and the unit column below shows the profile's unit
                     // rather than the stored row's.
-                    time = double2String(mRow["VALUE"].ToString(), t1.Rows[0]["BloodGlucose_Unit"].ToString(), mRow["BloodGlucose_Unit"].ToString());
-                    checkBloodGlucose_Unit(t1.Rows[0]["BloodGlucose_Unit"].ToString(), Convert.ToDouble(time), out time);
+                    valueText = double2String(mRow["VALUE"].ToString(), t1.Rows[0]["BloodGlucose_Unit"].ToString(), mRow["BloodGlucose_Unit"].ToString());
+                    checkBloodGlucose_Unit(t1.Rows[0]["BloodGlucose_Unit"].ToString(), Convert.ToDouble(valueText), out valueText);
 
                     // Stored date and time are rewritten as 24-hour "yyyy/MM/dd HH:mm".
-                    result.Rows.Add(DateTime.Parse(mRow["DATE_TIME"].ToString()).ToString("yyyy/MM/dd HH:mm"), t1.Rows[0]["BloodGlucose_Unit"].ToString(), time);
+                    result.Rows.Add(DateTime.Parse(mRow["DATE_TIME"].ToString()).ToString("yyyy/MM/dd HH:mm"), t1.Rows[0]["BloodGlucose_Unit"].ToString(), valueText);
                 }
             }
             return result;
@@ -260,13 +260,13 @@ namespace Diabetes_Management_APP
 
             sqliteIndfo.Clear();
             sqliteIndfo["MY_PROFILE_INDEX"] = ProfileIndex.ToString();
-            sqliteIndfo["Day_Form"] = Day_Form.ToString();
-            sqliteIndfo["Day_Form_To"] = Day_Form_To.ToString();
+            sqliteIndfo["Day_Form"] = Day_Form;
+            sqliteIndfo["Day_Form_To"] = Day_Form_To;
 
             if (isSelect)
             {
-                sqliteIndfo["TimeSegments_Start"] = TimeSegments_Start.ToString();
-                sqliteIndfo["TimeSegments_End"] = TimeSegments_End.ToString();
+                sqliteIndfo["TimeSegments_Start"] = TimeSegments_Start;
+                sqliteIndfo["TimeSegments_End"] = TimeSegments_End;
 
                 strSQLCommand = "select DATE_TIME,BloodGlucose_Unit,VALUE from " + myDbSetting.TABLE_SENSER_DATA_SET
                         + " where "
@@ -310,14 +310,14 @@ namespace Diabetes_Management_APP
             // Export titles:
             string sHeaders = "No\t";
             for (int j = 0; j < dGV.Columns.Count; j++)
-                sHeaders = sHeaders.ToString() + Convert.ToString(dGV.Columns[j].HeaderText) + "\t";
+                sHeaders = sHeaders + dGV.Columns[j].HeaderText + "\t";
             stOutput += sHeaders + "\r\n";
             // Export data.
             for (int i = 0; i < dGV.RowCount - 1; i++)
             {
                 string stLine = Convert.ToString(i + 1) + "\t";
                 for (int j = 0; j < dGV.Rows[i].Cells.Count; j++)
-                    stLine = stLine.ToString() + Convert.ToString(dGV.Rows[i].Cells[j].Value) + "\t";
+                    stLine = stLine + Convert.ToString(dGV.Rows[i].Cells[j].Value) + "\t";
                 stOutput += stLine + "\r\n";
             }
             StreamWriter objSw = new StreamWriter(filename, false);
@@ -490,7 +490,7 @@ namespace Diabetes_Management_APP
                     {
                         case ".PNG":
                             {
-                                ImageCodecInfo jpegEncoder = GetEncoder(ImageFormat.Png);
+                                ImageCodecInfo pngEncoder = GetEncoder(ImageFormat.Png);
 
                                 // Create an Encoder object based on the GUID
                                 // for the Quality parameter category.
@@ -506,12 +506,12 @@ namespace Diabetes_Management_APP
                                 myEncoderParameter = new EncoderParameter(myEncoder, 90L);
                                 myEncoderParameters.Param[0] = myEncoderParameter;
 
-                                b.Save(fileName.ToString(), jpegEncoder, myEncoderParameters);
+                                b.Save(fileName, pngEncoder, myEncoderParameters);
                                 break;
                             }
                         case ".BMP":
                             {
-                                b.Save(fileName.ToString(), ImageFormat.Bmp);
+                                b.Save(fileName, ImageFormat.Bmp);
                                 break;
                             }
                         case ".JPG":
@@ -533,12 +533,12 @@ namespace Diabetes_Management_APP
                                 myEncoderParameter = new EncoderParameter(myEncoder, 90L);
                                 myEncoderParameters.Param[0] = myEncoderParameter;
 
-                                b.Save(fileName.ToString(), jpegEncoder, myEncoderParameters);
+                                b.Save(fileName, jpegEncoder, myEncoderParameters);
                                 break;
                             }
                         default:
                             {
-                                ImageCodecInfo jpegEncoder = GetEncoder(ImageFormat.Png);
+                                ImageCodecInfo pngEncoder = GetEncoder(ImageFormat.Png);
 
                                 // Create an Encoder object based on the GUID
                                 // for the Quality parameter category.
@@ -554,7 +554,7 @@ namespace Diabetes_Management_APP
                                 myEncoderParameter = new EncoderParameter(myEncoder, 90L);
                                 myEncoderParameters.Param[0] = myEncoderParameter;
 
-                                b.Save(fileName.ToString(), jpegEncoder, myEncoderParameters);
+                                b.Save(fileName, pngEncoder, myEncoderParameters);
                                 break;
                             }
                     }
@@ -735,21 +735,21 @@ namespace Diabetes_Management_APP
 
                 if (e.Delta > 0)
                 {//放大
-                    double i = chart1.ChartAreas[0].AxisX.ScaleView.ViewMinimum;
-                    double i2 = chart1.ChartAreas[0].AxisX.ScaleView.ViewMaximum;
+                    double viewMin = chart1.ChartAreas[0].AxisX.ScaleView.ViewMinimum;
+                    double viewMax = chart1.ChartAreas[0].AxisX.ScaleView.ViewMaximum;
                     // axisXZoomSet has two columns per row, so Length / 2 is its row count and
                     // zoomStep stays a valid row index.
                     if (zoomStep >= axisXZoomSet.Length / 2 - 1) return;
                     zoomStep += 1;
                     // Zooming in halves the visible width around the cursor: a view of 0 to 100
                     // with the cursor at 40 becomes 15 to 65.
-                    double i3 = chart1.ChartAreas[0].AxisX.PixelPositionToValue((double)e.Location.X) - (i2 - i) / 4;
-                    double i4 = chart1.ChartAreas[0].AxisX.PixelPositionToValue((double)e.Location.X) + (i2 - i) / 4;
-                    chart1.ChartAreas[0].AxisX.ScaleView.Zoom(i3, i4);
+                    double zoomMin = chart1.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) - (viewMax - viewMin) / 4;
+                    double zoomMax = chart1.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) + (viewMax - viewMin) / 4;
+                    chart1.ChartAreas[0].AxisX.ScaleView.Zoom(zoomMin, zoomMax);
                     // Each level's range is stored so that zooming out can step back to it; level
                     // 0 is the full view and is restored by ZoomReset instead.
-                    axisXZoomSet[zoomStep, 0] = i3;
-                    axisXZoomSet[zoomStep, 1] = i4;
+                    axisXZoomSet[zoomStep, 0] = zoomMin;
+                    axisXZoomSet[zoomStep, 1] = zoomMax;
                 }
             }
             catch

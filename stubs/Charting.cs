@@ -434,8 +434,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             Rectangle r = ClientRectangle;
             r.Inflate(-5, -5);
-            int th = TitleHeight();
-            r = Rectangle.FromLTRB(r.Left, r.Top + th, r.Right, r.Bottom);
+            r = Rectangle.FromLTRB(r.Left, r.Top + TitleHeight(), r.Right, r.Bottom);
             legend = Rectangle.Empty;
             List<KeyValuePair<Color, string>> entries = LegendEntries();
             if (entries.Count > 0)

@@ -203,8 +203,7 @@ namespace Diabetes_Management_APP.myClassFun
         public static double AVG(List<double> val)
         {
             // An empty list gives 0.0 / 0, which is NaN, not an exception.
-            double sumAVG = SUM(val) / val.Count;
-            return sumAVG;
+            return SUM(val) / val.Count;
         }
 
 
@@ -215,8 +214,7 @@ namespace Diabetes_Management_APP.myClassFun
         /// <returns>double.</returns>
         public static double SUM(List<double> val)
         {
-            double sumNumber = val.Select(g => g).Sum(); //加總。                 
-            return sumNumber;
+            return val.Select(g => g).Sum(); //加總。
         }
 
 

@@ -472,7 +472,7 @@ namespace Diabetes_Management_APP.myClassFun
 
 
      //When taking data from database
-        public DataTable selectData(string connString, Dictionary<string, object> dic)
+        public DataTable selectData(string sql, Dictionary<string, object> dic)
         {
 
             DataTable dt = new DataTable();
@@ -484,7 +484,7 @@ namespace Diabetes_Management_APP.myClassFun
                     cmd.Connection = conn;
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(cmd);
-                    dt = sh.Select(connString, dic);
+                    dt = sh.Select(sql, dic);
                     conn.Close();
                 }
             }
@@ -494,7 +494,7 @@ namespace Diabetes_Management_APP.myClassFun
         }
 
         // Select all data from database
-        public DataTable selectData(string connString)
+        public DataTable selectData(string sql)
         {
 
             DataTable dt = new DataTable();
@@ -506,7 +506,7 @@ namespace Diabetes_Management_APP.myClassFun
                     cmd.Connection = conn;
                     conn.Open();
                     SQLiteHelper sh = new SQLiteHelper(cmd);
-                    dt = sh.Select(connString);
+                    dt = sh.Select(sql);
                     conn.Close();
                 }
             }
@@ -578,7 +578,7 @@ namespace Diabetes_Management_APP.myClassFun
 
 
 
-        public void deleteData(string tableName, string  connString)
+        public void deleteData(string tableName, string  condition)
         {
             using (SQLiteConnection conn = new SQLiteConnection("data source=" + db_String + ";"))
             {
@@ -591,7 +591,7 @@ namespace Diabetes_Management_APP.myClassFun
                     strSql.Append("DELETE FROM " + tableName);
                     strSql.Append(" WHERE ");
 
-                    strSql.Append(connString);
+                    strSql.Append(condition);
 
                     cmd.CommandText = strSql.ToString();
                     cmd.Prepare();
