@@ -41,7 +41,7 @@ namespace Tests
         }
 
         // What calendar1 shows on each day.
-        static Dictionary<DateTime, List<string>> Entries(Ui ui)
+        internal static Dictionary<DateTime, List<string>> Entries(Ui ui)
         {
             return (Dictionary<DateTime, List<string>>)typeof(Calendar.NET.Calendar)
                 .GetField("entries", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui.Get<Control>("calendar1"));

@@ -49,7 +49,7 @@ namespace Tests
                 Assert.Equal(new[] { "Pls choice an user or add a new one.", "Connect meter Error" },
                     new[] { ui.Messages[0], ui.Messages[ui.Messages.Count - 1] });
                 Assert.False(ui.Get<Panel>("pl_connectMeter").Visible);
-                Environment.SetEnvironmentVariable("DMA_USB_METER_DUMP", dump);
+                Environment.SetEnvironmentVariable(UsbLibrary.UsbMeterDevice.DumpVariable, dump);
                 try
                 {
                     for (int n = 1; n <= 2; n++)
@@ -63,12 +63,10 @@ namespace Tests
                         Assert.False(ui.Get<Panel>("pl_connectMeter").Visible);
                     }
                 }
-                finally { Environment.SetEnvironmentVariable("DMA_USB_METER_DUMP", null); File.Delete(dump); }
+                finally { Environment.SetEnvironmentVariable(UsbLibrary.UsbMeterDevice.DumpVariable, null); File.Delete(dump); }
                 ui.Pump();
-                object entries = typeof(Calendar.NET.Calendar).GetField("entries", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .GetValue(ui.Get<Calendar.NET.Calendar>("calendar1"));
                 Assert.Equal(new[] { "08:30 120 mg/dL", "21:15 250 mg/dL" },
-                    ((Dictionary<DateTime, List<string>>)entries)[new DateTime(2024, 3, 5)], StringComparer.OrdinalIgnoreCase);
+                    CalendarTests.Entries(ui)[new DateTime(2024, 3, 5)], StringComparer.OrdinalIgnoreCase);
             });
         }
 

@@ -31,7 +31,7 @@ namespace Tests
         public static void Ranges(Ui ui, params string[] six)
         {
             string[] boxes = { "tx_BeforEachMeal", "tx_BeforEachMealTo", "tx_AfterEachMeal", "tx_AfterEachMealTo", "tx_OverallRange", "tx_OverallRangeTo" };
-            for (int i = 0; i < 6; i++) ui.Get<TextBox>(boxes[i]).Text = six[i];
+            for (int i = 0; i < boxes.Length; i++) ui.Get<TextBox>(boxes[i]).Text = six[i];
         }
 
         /// <summary>Sleep 22:00–06:00, then each meal slot half an hour after the last.</summary>
@@ -41,7 +41,7 @@ namespace Tests
                 "cb_BreakfastAfterTo", "cb_LunchBefore", "cb_LunchBeforeTo", "cb_LunchAfter", "cb_LunchAfterTo", "cb_DinnerBefore",
                 "cb_DinnerBeforeTo", "cb_DinnerAfter", "cb_DinnerAfterTo", "cb_Evening", "cb_EveningTo" };
             int[] index = { 44, 12, 13, 14, 15, 18, 23, 24, 25, 28, 35, 36, 37, 40, 41, 44 };
-            for (int i = 0; i < 16; i++) ui.Get<ComboBox>(combos[i]).SelectedIndex = index[i];
+            for (int i = 0; i < combos.Length; i++) ui.Get<ComboBox>(combos[i]).SelectedIndex = index[i];
         }
 
         public static string One(string sql, params object[] values)
@@ -116,11 +116,8 @@ namespace Tests
                     ui.Get<ComboBox>("cb_Frequent_Doing").SelectedIndex, ui.Get<ComboBox>("cb_Type").SelectedIndex });
                 Assert.Equal("20:30", ui.Get<ComboBox>("cb_Evening").SelectedItem);
                 Assert.False(ui.Get<bool>("isLanguageEN"));
-                Calendar.NET.Calendar calendar = ui.Get<Calendar.NET.Calendar>("calendar1");
-                Assert.True(calendar.Visible);
-                Dictionary<DateTime, List<string>> entries = (Dictionary<DateTime, List<string>>)typeof(Calendar.NET.Calendar)
-                    .GetField("entries", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(calendar);
-                Assert.Equal(new[] { "08:30 6.1 mmol/L" }, entries[new DateTime(2026, 1, 5)]);
+                Assert.True(ui.Get<Calendar.NET.Calendar>("calendar1").Visible);
+                Assert.Equal(new[] { "08:30 6.1 mmol/L" }, CalendarTests.Entries(ui)[new DateTime(2026, 1, 5)]);
             });
         }
 

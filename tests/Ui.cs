@@ -82,11 +82,6 @@ namespace Tests
             return (T)Field(name).GetValue(Form);
         }
 
-        public void Set(string name, object value)
-        {
-            Field(name).SetValue(Form, value);
-        }
-
         /// <summary>Calls a Form1 method by name, as its control or caller does.</summary>
         public object Call(string name, params object[] args)
         {
